@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Automation;
+using TouchBasedUI.Common.Base;
 
 
 namespace TouchBasedUI.Common
@@ -155,6 +156,12 @@ namespace TouchBasedUI.Common
 				DuplexLongEdge      = 1,
 				DuplexShortEdge     = 2,
 				DuplexPrinter       = 3,
+		};
+		/// <summary>
+		/// Duplex unit 0 means no unit is installed, so duplex is manual.
+		/// </summary>
+		public enum DuplexUnit{
+				Manual              = 0,
 		};
 		/// <summary>
 		/// Like HoldMode, this enum is based on ushort so that its values fit 16-bit fields.

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using TouchBasedUI.Common.Base;
 
 namespace TouchBasedUI.Common
 {
@@ -73,8 +74,8 @@ namespace TouchBasedUI.Common
             }
 
             // Rejects both numeric values cast into CapabilityType that name no member and the
-            // ctNone placeholder, so the switch below only sees real features.
-            if (!Enum.IsDefined(typeof(CapabilityType), type) || (type == CapabilityType.ctNone))
+            // ftUnknown placeholder, so the switch below only sees real features.
+            if (!Enum.IsDefined(typeof(CapabilityType), type) || (type == CapabilityType.ftUnknown))
             {
                 throw new ArgumentNullException("type");
             }
@@ -581,7 +582,7 @@ namespace TouchBasedUI.Common
             IEnumerable<object> enValues = new List<UInt16>() { 1, 0 }.Select(el => (object)el);
 
             FeatureOptionSetInfo staplerInfo = new FeatureOptionSetInfo(FeatureOptionType.StaplerData_wStapler, enValues);
-            staplerInfo.SetValue(data);
+            staplerInfo.SetValue(data.wStapler);
             lst.Add(staplerInfo);
 
             return lst;
@@ -1058,7 +1059,7 @@ namespace TouchBasedUI.Common
         private List<FeatureOptionInfo> GetOptionsFor_ftEco(object o)
         {
             //// get capability eco printing preview
-            string ecoPrintingCap = this.service.GetCapabilityType("EcoPrintingPreview");
+            CapabilityType ecoPrintingCap = this.service.GetCapabilityType("EcoPrintingPreview");
 
             List<FeatureOptionInfo> lst = new List<FeatureOptionInfo>(9);
 

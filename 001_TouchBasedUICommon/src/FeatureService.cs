@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Input;
 using System.Windows.Controls;
 using TouchBasedUI.Common.Services;
+using TouchBasedUI.Common.Base;
 
 namespace TouchBasedUI.Common
 {
@@ -367,7 +368,7 @@ namespace TouchBasedUI.Common
             List<FeatureOptionInfo> res = null;
             List<FeatureOptionInfo> options = LoadFeatureOptions(item.DevMode, new List<CapabilityType>() { CapabilityType.ftPrintMode });
             FeatureOptionInfo holdMode = options.FirstOrDefault((el) => el.Type == FeatureOptionType.PrintModeData_wHoldMode);
-            if (holdMode != null && Equals(holdMode.Value, (ushort)DevModeDef.HoldMode.Confidential))
+            if (holdMode != null && Equals(holdMode.Value, (ushort)DevModeDef.HoldMode.ModeConf))
             {
 
                 FeatureOptionInfo pin = options.FirstOrDefault((el) => el.Type == FeatureOptionType.PrintModeData_szPassword);
@@ -524,7 +525,7 @@ namespace TouchBasedUI.Common
                         {
                             var color=devMode.GetFeatureData<ColorModeData >(CapabilityType.ftColorMode);
                             // Black optimisation is disabled when the colour mode is mono.
-                            if (color.wColorMode == (ushort)DevModeDef.ColorMode.Mono)
+                            if (color.wColorMode == (ushort)DevModeDef.ColorMode.Gray)
                             {
                                 state = FeatureState.fsDisabled;
                             }
@@ -999,14 +1000,14 @@ namespace TouchBasedUI.Common
                     {
                         // Duplex is forced only when the user has not already chosen long or
                         // short.
-                        if (ecodata.Duplex.wDuplex != (ushort)DevModeDef.Duplex.Long && ecodata.Duplex.wDuplex != (ushort)DevModeDef.Duplex.Short)
+                        if (ecodata.Duplex.wDuplex != (ushort)DevModeDef.DuplexMode.DuplexLongEdge && ecodata.Duplex.wDuplex != (ushort)DevModeDef.DuplexMode.DuplexShortEdge)
                             ecodata.Duplex = getAdminFordEcoData.Duplex;
                     }
                     if (IsFeatureAvailable(CapabilityType.ftLayout))
                     {
                         // Booklet and poster layouts are kept. Other layouts take the admin layout
                         // but keep their border.
-                        if (ecodata.Layout.wLayoutMode != (ushort)DevModeDef.Layout.BOOKLET && ecodata.Layout.wLayoutMode != (ushort)DevModeDef.Layout.POSTER)
+                        if (ecodata.Layout.wLayoutMode != (ushort)DevModeDef.LayoutMode.LayoutBooklet && ecodata.Layout.wLayoutMode != (ushort)DevModeDef.LayoutMode.LayoutPoster)
                         {
                             ushort border = ecodata.Layout.wNupBorder;
                             ecodata.Layout = getAdminFordEcoData.Layout;
@@ -1023,9 +1024,9 @@ namespace TouchBasedUI.Common
                         ecodata.wTonerSave = getAdminFordEcoData.wTonerSave;
                     break;
                 case EcoState.esPrinterOff:
-                    if (ecodata.Duplex.wDuplex == (ushort)DevModeDef.Duplex.Long || ecodata.Duplex.wDuplex == (ushort)DevModeDef.Duplex.Short)
+                    if (ecodata.Duplex.wDuplex == (ushort)DevModeDef.DuplexMode.DuplexLongEdge || ecodata.Duplex.wDuplex == (ushort)DevModeDef.DuplexMode.DuplexShortEdge)
                         ecodata.Duplex = getDeviceDefEcoData.Duplex;
-                    if (ecodata.Layout.wLayoutMode == (ushort)DevModeDef.Layout.BOOKLET || ecodata.Layout.wLayoutMode == (ushort)DevModeDef.Layout.POSTER)
+                    if (ecodata.Layout.wLayoutMode == (ushort)DevModeDef.LayoutMode.LayoutBooklet || ecodata.Layout.wLayoutMode == (ushort)DevModeDef.LayoutMode.LayoutPoster)
                         ecodata.Layout = getDeviceDefEcoData.Layout;
                     // Only fields equal to the admin value go back to default, so user changes
                     // stay.
@@ -1390,7 +1391,7 @@ namespace TouchBasedUI.Common
                             // The border value follows the layout being left: booklet keeps its
                             // border in wBookletNupBorder, the other layouts in wNupBorder. Both
                             // fields get it, so switching layouts does not lose the border.
-                            ushort bordersetting = o1.wLayoutMode == ((ushort)DevModeDef.Layout.BOOKLET) ? o1.wBookletNupBorder : o1.wNupBorder;
+                            ushort bordersetting = o1.wLayoutMode == ((ushort)DevModeDef.LayoutMode.LayoutBooklet) ? o1.wBookletNupBorder : o1.wNupBorder;
                             o1.wLayoutMode = Convert.ToUInt16(option.Value);
                             o1.wNupBorder = bordersetting;
                             o1.wBookletNupBorder = bordersetting;
@@ -1852,7 +1853,7 @@ namespace TouchBasedUI.Common
             if (!forceReplaceSecurePrint)
             {
                 var holdMode = newOptions.FirstOrDefault((el) => el.Type == FeatureOptionType.PrintModeData_wHoldMode);
-                if (holdMode != null && Equals(holdMode.Value, (ushort)DevModeDef.HoldMode.Confidential))
+                if (holdMode != null && Equals(holdMode.Value, (ushort)DevModeDef.HoldMode.ModeConf))
                 {
                     print = true;
                 }
