@@ -13,5 +13,6 @@ namespace TouchBasedUI.Common
         public IFeatureService Service { get; internal set; }
         public FeatureConstraints ConstraintService { get; internal set; }
         public IPresetSelector PresetSelector { get; internal set; }
+        public PresetManager PresetManager { get; internal set; }
     }
 }

@@ -10,6 +10,7 @@ namespace TouchBasedUI.Common
     public class StartupContext
     {
         public ServiceAggregator Aggregator { get; private set; }
+        public AggregatorBuilder Builder { get; private set; }
 
         public StartupContext(string printerName)
         {
@@ -21,12 +22,14 @@ namespace TouchBasedUI.Common
                 service.LoadFeatureTree(XDocument.Load(stream));
             }
             service.LoadData();
+            var lang = new LangService(handler);
+            Builder = new AggregatorBuilder(handler, service, lang, constraints);
             Aggregator = new ServiceAggregator
             {
                 BatchUpdate = service,
                 Service = service,
                 PresetSelector = service,
-                LangService = new LangService(handler),
+                LangService = lang,
                 ConstraintService = constraints,
             };
         }

@@ -67,6 +67,7 @@ namespace TouchBasedUI.Common
             public ushort? IconId;
             public bool IsPredefined;
             public bool ShowError;
+            public byte[] Image;
         }
 
         public FeatureHandlerService(string printerName)
@@ -341,6 +342,19 @@ namespace TouchBasedUI.Common
         public bool GetPresetShowError(string name)
         {
             return FindPreset(name).ShowError;
+        }
+
+        /// <summary>
+        /// The picture the user chose for a preset; null when there is none.
+        /// </summary>
+        public byte[] GetPresetImage(string name)
+        {
+            return FindPreset(name).Image;
+        }
+
+        public void SetPresetImage(string name, byte[] image)
+        {
+            FindPreset(name).Image = image;
         }
 
         /// <summary>
