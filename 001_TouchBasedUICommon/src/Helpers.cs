@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
 
 namespace TouchBasedUI.Common
 {
@@ -63,6 +67,39 @@ namespace TouchBasedUI.Common
         static bool IsNumber(object o)
         {
             return o is Enum || o is ushort || o is short || o is int || o is uint || o is byte || o is long;
+        }
+    
+        /// <summary>
+        /// Turns a C format text into a String.Format one: each cFormat placeholder, in order,
+        /// becomes {0}, {1}, ... with x as the item's format where it is not empty.
+        /// </summary>
+        public static string ToCSharpFormat(this string text, string cFormat, string x)
+        {
+            int index = 0;
+            string escaped = text.Replace("{", "{{").Replace("}", "}}");
+            return Regex.Replace(escaped, Regex.Escape(cFormat), m => "{" + index++ + (string.IsNullOrEmpty(x) ? string.Empty : ":" + x) + "}");
+        }
+
+        public static void AddRange<TKey, TValue>(this IDictionary<TKey, TValue> dic, IEnumerable<KeyValuePair<TKey, TValue>> pairs)
+        {
+            foreach (var pair in pairs)
+                dic.Add(pair.Key, pair.Value);
+        }
+
+        /// <summary>
+        /// The picture in the file, scaled down to fit width by height, as PNG.
+        /// </summary>
+        public static byte[] GetResizedImage(string file, int width, int height)
+        {
+            BitmapFrame frame = BitmapFrame.Create(new Uri(Path.GetFullPath(file)), BitmapCreateOptions.None, BitmapCacheOption.OnLoad);
+            double scale = Math.Min(1.0, Math.Min(width / (double)frame.PixelWidth, height / (double)frame.PixelHeight));
+            var encoder = new PngBitmapEncoder();
+            encoder.Frames.Add(BitmapFrame.Create(new TransformedBitmap(frame, new ScaleTransform(scale, scale))));
+            using (var stream = new MemoryStream())
+            {
+                encoder.Save(stream);
+                return stream.ToArray();
+            }
         }
     }
 }

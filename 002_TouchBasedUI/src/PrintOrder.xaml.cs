@@ -38,7 +38,7 @@ namespace TouchBasedUI
         /// </summary>
         public override string GetLabelText(ServiceAggregator aggregator, FeatureOptionType type)
         {
-            return aggregator.LangService.GetItemLocalizedString(CapabilityType.ImageRotation, "PrintOrderCombo", "ReverseAllPages");
+            return aggregator.LangService.GetItemLocalizedString(CapabilityType.ftPrintOrder, "PrintOrderCombo", "ReverseAllPages");
         }
         #endregion
 

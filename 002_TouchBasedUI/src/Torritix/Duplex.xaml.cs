@@ -52,22 +52,22 @@ namespace TouchBasedUI.Torritix
 
             // Only the Long and Short entries of the set go into the combo; any other value is
             // shown by the switch being off instead.
-            Dictionary<object, string> dicDuplex = aggregator.LangService.GetStringsForSet(featureInfo.Type, featureInfo.Set.Where(el => ((ushort)el == (ushort)DuplexType.Long) || ((ushort)el == (ushort)DuplexType.Short)).ToList());
+            Dictionary<object, string> dicDuplex = aggregator.LangService.GetStringsForSet(featureInfo.Type, featureInfo.Set.Where(el => ((ushort)el == (ushort)DevModeDef.DuplexMode.DuplexLongEdge) || ((ushort)el == (ushort)DevModeDef.DuplexMode.DuplexShortEdge)).ToList());
 
-            swBox.OffText = aggregator.LangService.GetLocalizedString(string.Empty, StringDictionaryKeys.Off);
-            swBox.OnText = aggregator.LangService.GetLocalizedString(string.Empty, StringDictionaryKeys.On);
+            swBox.OffText = aggregator.LangService.GetLocalizedString(string.Empty, Defs.KEYWORD_OFF);
+            swBox.OnText = aggregator.LangService.GetLocalizedString(string.Empty, Defs.KEYWORD_ON);
 
             cbContent.DisplayMemberPath = "Value";
             cbContent.SelectedValuePath = "Key";
             cbContent.ItemsSource = dicDuplex;
             // When the current value is neither Long nor Short, the combo still preselects Short,
             // so turning the switch on always has an edge choice to send.
-            cbContent.SelectedValue = (((ushort)featureInfo.Value == (ushort)DuplexType.Long || (ushort)featureInfo.Value == (ushort)DuplexType.Short) ? featureInfo.Value : (object)DuplexType.Short);
+            cbContent.SelectedValue = (((ushort)featureInfo.Value == (ushort)DevModeDef.DuplexMode.DuplexLongEdge || (ushort)featureInfo.Value == (ushort)DevModeDef.DuplexMode.DuplexShortEdge) ? featureInfo.Value : (object)(ushort)DevModeDef.DuplexMode.DuplexShortEdge);
 
             // The switch is on exactly when the value is Long or Short. On the constructor's call
             // the handlers are attached only by Subscribe below, so these initial assignments are
             // not written back.
-            swBox.SetChecked(((ushort)featureInfo.Value == (ushort)DuplexType.Long || (ushort)featureInfo.Value == (ushort)DuplexType.Short));
+            swBox.SetChecked(((ushort)featureInfo.Value == (ushort)DevModeDef.DuplexMode.DuplexLongEdge || (ushort)featureInfo.Value == (ushort)DevModeDef.DuplexMode.DuplexShortEdge));
             cbContent.Visibility = ((swBox.IsChecked ?? false) ? Visibility.Visible : Visibility.Collapsed);
 
             this.tbName.Text = aggregator.LangService.GetLabelText(featureInfo.Type);
@@ -86,7 +86,7 @@ namespace TouchBasedUI.Torritix
             // currently chosen in the combo.
             if (!(swBox.IsChecked ?? false))
             {
-                featureInfo.SetValue(DuplexType.NotSpecified);
+                featureInfo.SetValue((ushort)DevModeDef.DuplexMode.DuplexNone);
             }
             else
             {
@@ -108,8 +108,8 @@ namespace TouchBasedUI.Torritix
             UnSubscribe();
             // When duplex is off, the combo keeps its previous choice, so switching on again
             // restores the last edge.
-            this.cbContent.SelectedValue = ((ushort)featureInfo.Value == (ushort)DuplexType.Long || (ushort)featureInfo.Value == (ushort)DuplexType.Short) ? featureInfo.Value : cbContent.SelectedValue;
-            swBox.IsChecked = ((ushort)featureInfo.Value == (ushort)DuplexType.Long || (ushort)featureInfo.Value == (ushort)DuplexType.Short);
+            this.cbContent.SelectedValue = ((ushort)featureInfo.Value == (ushort)DevModeDef.DuplexMode.DuplexLongEdge || (ushort)featureInfo.Value == (ushort)DevModeDef.DuplexMode.DuplexShortEdge) ? featureInfo.Value : cbContent.SelectedValue;
+            swBox.IsChecked = ((ushort)featureInfo.Value == (ushort)DevModeDef.DuplexMode.DuplexLongEdge || (ushort)featureInfo.Value == (ushort)DevModeDef.DuplexMode.DuplexShortEdge);
             cbContent.Visibility = ((swBox.IsChecked ?? false) ? Visibility.Visible : Visibility.Collapsed);
             UpdateState();
             Subscribe();
@@ -165,13 +165,13 @@ namespace TouchBasedUI.Torritix
             // The switch is locked only when both Long and Short are disabled; if either is
             // available, duplex can still be turned on. The tooltip then shows the reasons from
             // the Short check.
-            UIItemState optionState = aggregator.Service.GetItemState(featureInfo.Type, DuplexType.Long);
+            UIItemState optionState = aggregator.Service.GetItemState(featureInfo.Type, (ushort)DevModeDef.DuplexMode.DuplexLongEdge);
 
-            if (optionState == UIItemState.Disabled)
+            if (optionState == UIItemState.Error)
             {
                 List<FeatureReason> reasons2;
-                UIItemState optionState2 = aggregator.Service.GetItemState(featureInfo.Type, DuplexType.Short, out reasons2);
-                if (optionState2 == UIItemState.Disabled)
+                UIItemState optionState2 = aggregator.Service.GetItemState(featureInfo.Type, (ushort)DevModeDef.DuplexMode.DuplexShortEdge, out reasons2);
+                if (optionState2 == UIItemState.Error)
                 {
                     this.swBox.IsEnabled = false;
                     InfoImg.Visibility = Visibility.Visible;

@@ -246,11 +246,11 @@ namespace TouchBasedUI.Torritix
             this.duplex = (FeatureOptionSetInfo)duplex;
 
             /* Init localized strings */
-            this.tbNupCount.Text = this.aggregator.LangService.GetLabelText(FeatureOptionType.NupValue);
-            this.tbBooklet.Text = this.aggregator.LangService.GetItemLocalizedString(CapabilityType.NupValue, "TypeCombo", "BookletPrinting");
-            this.tbPoster.Text = this.aggregator.LangService.GetItemLocalizedString(CapabilityType.NupValue, "TypeCombo", "PosterPrinting");
+            this.tbNupCount.Text = this.aggregator.LangService.GetLabelText(FeatureOptionType.LayoutData_wNupCount);
+            this.tbBooklet.Text = this.aggregator.LangService.GetItemLocalizedString(CapabilityType.ftLayout, "TypeCombo", "BookletPrinting");
+            this.tbPoster.Text = this.aggregator.LangService.GetItemLocalizedString(CapabilityType.ftLayout, "TypeCombo", "PosterPrinting");
 
-            this.tbBorder.Text = this.aggregator.LangService.GetControlLocalizedString(CapabilityType.NupValue, "PrintPageBorderStatic");
+            this.tbBorder.Text = this.aggregator.LangService.GetControlLocalizedString(CapabilityType.ftLayout, "PrintPageBorderStatic");
 
             Dictionary<object, string> dictNupCount = this.aggregator.LangService.GetStringsForSet(this.nupCount.Type, this.nupCount.Set);
             this.cbNupCount.ItemsSource = dictNupCount;
@@ -294,7 +294,7 @@ namespace TouchBasedUI.Torritix
         {
             // object.Equals matches only a boxed ushort, so layoutMode.Value must hold a ushort; a
             // boxed int with the same number falls through to the last branch.
-            if (object.Equals(this.layoutMode.Value, (ushort)LayoutMode.BookletMode))
+            if (object.Equals(this.layoutMode.Value, (ushort)DevModeDef.LayoutMode.LayoutBooklet))
             {
                 this.cbPosterCount.SelectedValue = this.nupPosterCount.Value; 
                 this.cbBooklet.SetChecked(true);
@@ -304,7 +304,7 @@ namespace TouchBasedUI.Torritix
                 this.cbNupCount.SelectedValue = (ushort)0;
                 this.UpdateOrder((ushort)this.nupCount.Value, this.nupOrder.Value);
             }
-            else if (object.Equals(this.layoutMode.Value, (ushort)LayoutMode.PosterMode))
+            else if (object.Equals(this.layoutMode.Value, (ushort)DevModeDef.LayoutMode.LayoutPoster))
             {
                 this.cbPosterCount.SelectedValue = this.nupPosterCount.Value;
                 this.cbBooklet.SetChecked(false);
@@ -314,7 +314,7 @@ namespace TouchBasedUI.Torritix
                 // Poster mode builds the order list for a count of 0.
                 this.UpdateOrder(0, this.nupOrder.Value);
             }
-            else if (object.Equals(this.layoutMode.Value, (ushort)LayoutMode.NoNUP))
+            else if (object.Equals(this.layoutMode.Value, (ushort)DevModeDef.LayoutMode.LayoutSingle))
             {
                 this.cbBooklet.SetChecked(false);
                 this.cbPoster.SetChecked(false);
@@ -472,13 +472,13 @@ namespace TouchBasedUI.Torritix
             {
                 // Turning poster on also forces the border to 0, matching SetUIStatesPosterMode,
                 // which disables the border toggle while poster is checked.
-                this.layoutMode.SetValue((ushort)LayoutMode.PosterMode);
+                this.layoutMode.SetValue((ushort)DevModeDef.LayoutMode.LayoutPoster);
                 this.nupPosterCount.SetValue(this.cbPosterCount.SelectedValue);
                 this.nupBorder.SetValue((ushort)0);
             }
             else
             {
-                this.layoutMode.SetValue((ushort)LayoutMode.NoNUP);
+                this.layoutMode.SetValue((ushort)DevModeDef.LayoutMode.LayoutSingle);
             }
 
             // All three features are sent even when poster is turned off; then only layoutMode has
@@ -502,11 +502,11 @@ namespace TouchBasedUI.Torritix
             this.UnSubscribe();
             if (this.cbBooklet.IsChecked == true)
             {
-                this.layoutMode.SetValue((ushort)LayoutMode.BookletMode);
+                this.layoutMode.SetValue((ushort)DevModeDef.LayoutMode.LayoutBooklet);
             }
             else
             {
-                this.layoutMode.SetValue((ushort)LayoutMode.NoNUP);
+                this.layoutMode.SetValue((ushort)DevModeDef.LayoutMode.LayoutSingle);
             }
 
             this.aggregator.BatchUpdate.Update(sender as FrameworkElement, this.layoutMode);
@@ -524,7 +524,7 @@ namespace TouchBasedUI.Torritix
         private void cbNupOrder_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             // In booklet mode the order goes to nupBookletOrder instead of nupOrder.
-            if ((ushort)this.layoutMode.Value == (ushort)LayoutMode.BookletMode)
+            if ((ushort)this.layoutMode.Value == (ushort)DevModeDef.LayoutMode.LayoutBooklet)
             {
                 this.nupBookletOrder.SetValue(this.cbNupOrder.SelectedValue);
 
@@ -561,7 +561,7 @@ namespace TouchBasedUI.Torritix
             // SelectedValue must be a boxed ushort here. Unboxing null or another type throws.
             if ((ushort)this.cbNupCount.SelectedValue == 0)
             {
-                this.layoutMode.SetValue((ushort)LayoutMode.NoNUP);
+                this.layoutMode.SetValue((ushort)DevModeDef.LayoutMode.LayoutSingle);
 
                 this.aggregator.BatchUpdate.Update(
                                    sender as FrameworkElement, 
@@ -572,7 +572,7 @@ namespace TouchBasedUI.Torritix
             else
             {
                 // Any nonzero count switches the layout to NupMode.
-                this.layoutMode.SetValue((ushort)LayoutMode.NupMode);
+                this.layoutMode.SetValue((ushort)DevModeDef.LayoutMode.LayoutMultiple);
 
                 this.aggregator.BatchUpdate.Update(
                                    sender as FrameworkElement, 
@@ -624,13 +624,13 @@ namespace TouchBasedUI.Torritix
             // Any value other than the three listed, NoNUP included, gets the single-mode states.
             switch ((ushort)this.layoutMode.Value)
             {
-                case (ushort)LayoutMode.BookletMode:
+                case (ushort)DevModeDef.LayoutMode.LayoutBooklet:
                     this.SetUIStatesBookletMode();
                     break;
-                case (ushort)LayoutMode.NupMode:
+                case (ushort)DevModeDef.LayoutMode.LayoutMultiple:
                     this.SetUIStatesMultipleMode();
                     break;
-                case (ushort)LayoutMode.PosterMode:
+                case (ushort)DevModeDef.LayoutMode.LayoutPoster:
                     this.SetUIStatesPosterMode();
                     break;
                 default:
@@ -647,7 +647,7 @@ namespace TouchBasedUI.Torritix
             List<FeatureReason> reason;
             // In single mode each option is enabled unless the service reports its layout mode as
             // Invalid.
-            this.cbBooklet.IsEnabled = this.aggregator.Service.GetItemState(FeatureOptionType.LayoutMode, (ushort)LayoutMode.BookletMode, out reason) != UIItemState.Invalid;
+            this.cbBooklet.IsEnabled = this.aggregator.Service.GetItemState(FeatureOptionType.LayoutData_wLayoutMode, (ushort)DevModeDef.LayoutMode.LayoutBooklet, out reason) != UIItemState.Error;
             if (reason.Count > 0)
             {
                 // The tooltip text is replaced only when reasons are returned; otherwise it keeps
@@ -658,7 +658,7 @@ namespace TouchBasedUI.Torritix
             // The info icon shows only while its control is disabled.
             this.BookletInfoImg.Visibility = (this.cbBooklet.IsEnabled) ? Visibility.Collapsed : Visibility.Visible;
             reason.Clear();
-            this.cbNupCount.IsEnabled = this.aggregator.Service.GetItemState(FeatureOptionType.LayoutMode, (ushort)LayoutMode.NupMode, out reason) != UIItemState.Invalid;
+            this.cbNupCount.IsEnabled = this.aggregator.Service.GetItemState(FeatureOptionType.LayoutData_wLayoutMode, (ushort)DevModeDef.LayoutMode.LayoutMultiple, out reason) != UIItemState.Error;
             if (reason.Count > 0)
             {
                 this.NupErrorTxt.Text = this.aggregator.ConstraintService.GetReasonMessage(reason, string.Empty);
@@ -669,7 +669,7 @@ namespace TouchBasedUI.Torritix
             this.cbNupOrder.Visibility = Visibility.Hidden;
             this.NupInfoImg.Visibility = (this.cbNupCount.IsEnabled) ? Visibility.Collapsed : Visibility.Visible;
             reason.Clear();
-            this.cbPoster.IsEnabled = this.aggregator.Service.GetItemState(FeatureOptionType.LayoutMode, (ushort)LayoutMode.PosterMode, out reason) != UIItemState.Invalid;
+            this.cbPoster.IsEnabled = this.aggregator.Service.GetItemState(FeatureOptionType.LayoutData_wLayoutMode, (ushort)DevModeDef.LayoutMode.LayoutPoster, out reason) != UIItemState.Error;
             if (reason.Count > 0)
             {
                 this.PosterErrorTxt.Text = this.aggregator.ConstraintService.GetReasonMessage(reason, string.Empty);

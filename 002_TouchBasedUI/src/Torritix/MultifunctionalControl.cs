@@ -31,25 +31,25 @@ namespace TouchBasedUI.Torritix
             // object.Equals compares against a boxed ushort, so a value boxed as int or as the
             // enum itself never matches and falls through to the one-page picture.
             object valnup = value;
-            if (object.Equals((ushort)NupType.Nup2, valnup))
+            if (object.Equals((ushort)DevModeDef.NupCount.Pages2, valnup))
             {
                 strImage = " pack://application:,,,/Res/pd_laout_page_ic_2.png";
             }
-            else if (object.Equals((ushort)NupType.Nup4, valnup))
+            else if (object.Equals((ushort)DevModeDef.NupCount.Pages4, valnup))
             {
                 strImage = " pack://application:,,,/Res/pd_laout_page_ic_4.png";
             }
-            else if (object.Equals((ushort)NupType.Nup6, valnup))
+            else if (object.Equals((ushort)DevModeDef.NupCount.Pages6, valnup))
             {
                 strImage = " pack://application:,,,/Res/pd_laout_page_ic_6.png";
 
             }
-            else if (object.Equals((ushort)NupType.Nup9, valnup))
+            else if (object.Equals((ushort)DevModeDef.NupCount.Pages9, valnup))
             {
                 strImage = " pack://application:,,,/Res/pd_laout_page_ic_9.png";
 
             }
-            else if (object.Equals((ushort)NupType.Nup16, valnup))
+            else if (object.Equals((ushort)DevModeDef.NupCount.Pages16, valnup))
             {
                 strImage = " pack://application:,,,/Res/pd_laout_page_ic_16.png";
 
@@ -102,7 +102,7 @@ namespace TouchBasedUI.Torritix
 
             // Page-order labels are looked up under the NupLayout capability in the
             // "PageOrderCombo" group.
-            CapabilityType capType = DataToOptionMapping.GetCapabilityType(FeatureOptionType.NupLayout);
+            CapabilityType capType = DataToOptionMapping.GetCapabilityType(FeatureOptionType.LayoutData_wNupLayout);
             return service.GetItemLocalizedString(capType, "PageOrderCombo", (string)values[1]);
         }
 

@@ -27,7 +27,7 @@ namespace TouchBasedUI.Torritix
                 // Set to true through the ref chain when any control is built, at any group depth.
                 // A page whose features all yield null gets no tab.
                 var hasFeatures = false;
-                if (pg.Type == PageItemType.Container)
+                if (pg.Type == PageItemType.Page)
                 {
                     TabItem ti = new TabItem();
                     StackPanel panel = new StackPanel();
@@ -45,7 +45,7 @@ namespace TouchBasedUI.Torritix
                                 panel.Children.Add(group);
                             }
                         }
-                        else if (item.Type == PageItemType.Item)
+                        else if (item.Type == PageItemType.Feature)
                         {
                             UIElement feature = CreateFeature(item, opts, aggregator, builder, ref hasFeatures);
                             if (feature != null)
@@ -94,7 +94,7 @@ namespace TouchBasedUI.Torritix
                         panel.Children.Add(group);
                     }
                 }
-                else if (item.Type == PageItemType.Item)
+                else if (item.Type == PageItemType.Feature)
                 {
                     UIElement feature = CreateFeature(item, opts, aggregator, builder, ref featuresCount);
                     if (feature != null)
@@ -116,7 +116,7 @@ namespace TouchBasedUI.Torritix
             {
                 // Copies is matched by the name the service reports. Every other feature is
                 // matched by a literal Id.
-                if (frp.Id == aggregator.Service.GetFeatureName(CapabilityType.Copies))
+                if (frp.Id == aggregator.Service.GetFeatureName(CapabilityType.ftCopies))
                 {
                     // First throws when the option is missing, and the cast throws when the option
                     // has another subtype, so each matched Id needs its option present in opts.
@@ -124,18 +124,18 @@ namespace TouchBasedUI.Torritix
                 }
                 else if (frp.Id == "Orientation")
                 {
-                    ret = new ComboBox((FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.Orientation), aggregator, false);
+                    ret = new ComboBox((FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.OrientationData_wOrientation), aggregator, false);
                 }
                 else if (frp.Id == "Quality")
                 {
-                    ret = new ComboBox((FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.Quality), aggregator, true);
+                    ret = new ComboBox((FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.QualityData_wQuality), aggregator, true);
                 }
                 else if (frp.Id == "PaperSize")
                 {
-                    ret = new PaperSizeControl((FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.PaperSize),
-                                                opts.First(ee => ee.Type == FeatureOptionType.PaperSizeWidth),
-                                                opts.First(ee => ee.Type == FeatureOptionType.PaperSizeHeight),
-                                                opts.First(ee => ee.Type == FeatureOptionType.PaperSizeInch),
+                    ret = new PaperSizeControl((FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.PaperSizeData_wPaperSize),
+                                                opts.First(ee => ee.Type == FeatureOptionType.PaperSizeData_wPaperLength),
+                                                opts.First(ee => ee.Type == FeatureOptionType.PaperSizeData_wPaperWidth),
+                                                opts.First(ee => ee.Type == FeatureOptionType.PreviewLayout),
                                                 aggregator);
                     // Runs only when the user confirms. It reads the PaperSize option's value at
                     // that moment, not at build time, and saves the control's custom size only
@@ -143,7 +143,7 @@ namespace TouchBasedUI.Torritix
                     // with a null or boxed value.
                     OkPressedEvent += () => 
                     { 
-                        if (Equals(opts.First(ee => ee.Type == FeatureOptionType.PaperSize).Value, SpecialConstants.CustomPaperSize))
+                        if (Equals(opts.First(ee => ee.Type == FeatureOptionType.PaperSizeData_wPaperSize).Value, SpecialConstants.CustomPaperSize))
                         {
                             aggregator.Service.SavePaperSizes(new List<PaperSizeData>() { (ret as PaperSizeControl).customPaperSize });
                         }
@@ -153,19 +153,19 @@ namespace TouchBasedUI.Torritix
                 {
                     // Collate also takes the Orientation option, so that option must exist
                     // whenever Collate is enabled.
-                    ret = new CheckBoxImaged(opts.First(ee => ee.Type == FeatureOptionType.Collate), (FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.Orientation), aggregator);
+                    ret = new CheckBoxImaged(opts.First(ee => ee.Type == FeatureOptionType.Collate), (FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.OrientationData_wOrientation), aggregator);
                 }
                 else if (frp.Id == "Duplex")
                 {
-                    ret = new Duplex((FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.Duplex), aggregator);
+                    ret = new Duplex((FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.DuplexData_wDuplex), aggregator);
                 }
                 else if (frp.Id == "PrintOrder")
                 {
-                    ret = new PrintOrder(opts.First(ee => ee.Type == FeatureOptionType.PrintOrder), aggregator, DevModeDef.PrintOrder.Collate, DevModeDef.PrintOrder.Ungrouped, true);
+                    ret = new PrintOrder(opts.First(ee => ee.Type == FeatureOptionType.PrintOrder), aggregator, DevModeDef.PrintOrder.OrderRevAll, DevModeDef.PrintOrder.OrderNormal, true);
                 }
                 else if (frp.Id == "ColorMode")
                 {
-                    ret = new ImagedListBox(opts.First(ee => ee.Type == FeatureOptionType.ColorMode), new ColorModeImageSelector(), aggregator);
+                    ret = new ImagedListBox(opts.First(ee => ee.Type == FeatureOptionType.ColorModeData_wColorMode), new ColorModeImageSelector(), aggregator);
                 }
                 else if (frp.Id == "PaperType")
                 {
@@ -177,28 +177,28 @@ namespace TouchBasedUI.Torritix
                 }
                 else if (frp.Id == "Stapler")
                 {
-                    ret = new SwitchBox(opts.First(ee => ee.Type == FeatureOptionType.Stapler), aggregator, true);
+                    ret = new SwitchBox(opts.First(ee => ee.Type == FeatureOptionType.StaplerData_wStapler), aggregator, true);
                 }
                 else if (frp.Id == "Scaling")
                 {
-                    ret = new FitToPage((FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.Scaling),
-                                        (FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.PaperSize),
-                                        (FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.ScalingFactor),
+                    ret = new FitToPage((FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.ScalingData_FitPage_wPaperSize),
+                                        (FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.PaperSizeData_wPaperSize),
+                                        (FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.ScalingData_wScalingMode),
                                         aggregator);
                 }
                 else if (frp.Id == "LayoutOptions")
                 {
                     // Only Layout uses FirstOrDefault, so missing layout options reach the control
                     // as null instead of throwing.
-                    ret = new Layout(opts.FirstOrDefault(ee => ee.Type == FeatureOptionType.Pages),
-                                     opts.FirstOrDefault(ee => ee.Type == FeatureOptionType.BindingEdge),
-                                     opts.FirstOrDefault(ee => ee.Type == FeatureOptionType.LayoutPageOrder),
-                                     opts.FirstOrDefault(ee => ee.Type == FeatureOptionType.LayoutBorderLines),
-                                     opts.FirstOrDefault(ee => ee.Type == FeatureOptionType.PaperOrientation),
-                                     opts.FirstOrDefault(ee => ee.Type == FeatureOptionType.PageMargins),
-                                     opts.FirstOrDefault(ee => ee.Type == FeatureOptionType.LayoutStyle),
-                                     opts.FirstOrDefault(ee => ee.Type == FeatureOptionType.Duplex),
-                                     opts.FirstOrDefault(ee => ee.Type == FeatureOptionType.Orientation),
+                    ret = new Layout(opts.FirstOrDefault(ee => ee.Type == FeatureOptionType.LayoutData_wLayoutMode),
+                                     opts.FirstOrDefault(ee => ee.Type == FeatureOptionType.LayoutData_wNupCount),
+                                     opts.FirstOrDefault(ee => ee.Type == FeatureOptionType.LayoutData_wNupLayout),
+                                     opts.FirstOrDefault(ee => ee.Type == FeatureOptionType.LayoutData_wNupBorder),
+                                     opts.FirstOrDefault(ee => ee.Type == FeatureOptionType.LayoutData_wBookletNupCount),
+                                     opts.FirstOrDefault(ee => ee.Type == FeatureOptionType.LayoutData_wBookletNupLayout),
+                                     opts.FirstOrDefault(ee => ee.Type == FeatureOptionType.LayoutData_wPosterCount),
+                                     opts.FirstOrDefault(ee => ee.Type == FeatureOptionType.DuplexData_wDuplex),
+                                     opts.FirstOrDefault(ee => ee.Type == FeatureOptionType.OrientationData_wOrientation),
                                      aggregator);
                 }
                 else if (frp.Id == "OutputBin")
@@ -207,10 +207,10 @@ namespace TouchBasedUI.Torritix
                 }
                 else if (frp.Id == "PrintMode")
                 {
-                    ret = new PrintMode((FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.PrintMode),
-                                        opts.First(ee => ee.Type == FeatureOptionType.PageMultiplier),
-                                        opts.First(ee => ee.Type == FeatureOptionType.PageOrder),
-                                        opts.First(ee => ee.Type == FeatureOptionType.BorderLines),
+                    ret = new PrintMode((FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.PrintModeData_wHoldMode),
+                                        opts.First(ee => ee.Type == FeatureOptionType.PrintModeData_szUserId),
+                                        opts.First(ee => ee.Type == FeatureOptionType.PrintModeData_szJobName),
+                                        opts.First(ee => ee.Type == FeatureOptionType.PrintModeData_szPassword),
                                         aggregator);
                     // The as-cast with a null check means the handler does nothing if ret is not a
                     // PrintMode.
@@ -225,7 +225,7 @@ namespace TouchBasedUI.Torritix
                 }
                 else if (frp.Id == "FirstPage")
                 {
-                    ret = new FirstPage(opts.First(ee => ee.Type == FeatureOptionType.FirstPage), aggregator);
+                    ret = new FirstPage(opts.First(ee => ee.Type == FeatureOptionType.FirstLastPage_wPaperSource), aggregator);
                 }
                 else if (frp.Id == "Presets")
                 {
@@ -234,10 +234,10 @@ namespace TouchBasedUI.Torritix
                     ret = new PresetsFeature(this,
                                              aggregator,
                                              builder,
-                                             (FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.PrintMode),
-                                             opts.First(ee => ee.Type == FeatureOptionType.PageMultiplier),
-                                             opts.First(ee => ee.Type == FeatureOptionType.PageOrder),
-                                             opts.First(ee => ee.Type == FeatureOptionType.BorderLines));
+                                             (FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.PrintModeData_wHoldMode),
+                                             opts.First(ee => ee.Type == FeatureOptionType.PrintModeData_szUserId),
+                                             opts.First(ee => ee.Type == FeatureOptionType.PrintModeData_szJobName),
+                                             opts.First(ee => ee.Type == FeatureOptionType.PrintModeData_szPassword));
                 }
             }
 

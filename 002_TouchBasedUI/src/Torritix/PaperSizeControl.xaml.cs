@@ -211,7 +211,7 @@ namespace TouchBasedUI.Torritix
                         wPaperWidth = 2100,
                         wPaperLength = 2970,
                         wPaperSize = (ushort)SpecialConstants.CustomPaperSize,
-                        szFormName = _aggregator.LangService.GetItemLocalizedString(CapabilityType.CTPaperSizeOptions,
+                        szFormName = _aggregator.LangService.GetItemLocalizedString(CapabilityType.ftPaperSize,
                                                                                     "PaperSizeCombo", "EditItem")
                     };
                 _aggregator.Service.SavePaperSizes(new List<PaperSizeData> { customPaperSize });
@@ -260,7 +260,7 @@ namespace TouchBasedUI.Torritix
             tbHeight.LostFocus += tbHeight_LostFocus;
             tbName.Text = _aggregator.LangService.GetLabelText(featureInfo.Type);
 
-            var featureName1 = _aggregator.Service.GetFeatureName(CapabilityType.CTPaperSizeOptions);
+            var featureName1 = _aggregator.Service.GetFeatureName(CapabilityType.ftPaperSize);
             var unitlist = new Dictionary<string, Unit>
                 {
                     { "Millimeters", Unit.mm },
@@ -279,7 +279,7 @@ namespace TouchBasedUI.Torritix
             ErrorTitle.Text = @"Supported custom paper size range";
 
             {
-                var capab = featureInfo.Type.GetCapabilityType();
+                var capab = DataToOptionMapping.GetCapabilityType(featureInfo.Type);
                 ErrorWidthHeader.Text = _aggregator.LangService.GetLocalizedMessage(capab, @"Width") + @": ";
                 // Inches are rounded to 2 decimals, while millimetres are rounded to whole numbers
                 // before being printed with ".00". For example, a minimum of 1000 is shown as 3.94

@@ -79,11 +79,11 @@ namespace TouchBasedUI.Torritix
                 }
             }
 
-            textBlock.Text = aggregator.LangService.GetControlLocalizedString(CapabilityType.PresetsUI,
+            textBlock.Text = aggregator.LangService.GetControlLocalizedString(CapabilityType.ftPresets,
                                                         StringDictionaryKeys.SavePresetDialogTitle);
-            presetTitle.Text = aggregator.LangService.GetControlLocalizedString(CapabilityType.PresetsUI,
+            presetTitle.Text = aggregator.LangService.GetControlLocalizedString(CapabilityType.ftPresets,
                                                         StringDictionaryKeys.PresetNameEditboxLabel);
-            btnEdit.Content = aggregator.LangService.GetControlLocalizedString(CapabilityType.PresetsUI,
+            btnEdit.Content = aggregator.LangService.GetControlLocalizedString(CapabilityType.ftPresets,
                                                         StringDictionaryKeys.IconsListboxLabel);
             
             // One-way-to-source into the TextBox's own Tag; the binding exists only to run
@@ -293,7 +293,7 @@ namespace TouchBasedUI.Torritix
             string dataFormatReal = arrayFormats.Contains(DataFormats.UnicodeText) ? DataFormats.UnicodeText : DataFormats.Text;
             string preString = e.SourceDataObject.GetData(dataFormatReal).ToString();
             // Empty clipboard text cancels the paste entirely.
-            if (preString.IsNullOrEmpty())
+            if (string.IsNullOrEmpty(preString))
             {
                 e.CancelCommand();
                 return;

@@ -25,19 +25,19 @@ namespace TouchBasedUI.Torritix
 
 		private void TranslateContent( string UserId, int passMinLength, int passMaxLength )
 		{
-			tbJobName.Hint = aggregator.LangService.GetItemLocalizedString( CapabilityType.Security, "JobNameCombobox", "JobNameComboboxDocumentName" ) + " " + UserId;
-			lbTitle.Text = aggregator.LangService.GetControlLocalizedString( CapabilityType.Security, "PrintModeDlg" );
-			lbJobName.Text = aggregator.LangService.GetControlLocalizedString( CapabilityType.Security, "JobNameComboboxLabel" );
-			lbPassword.Text = aggregator.LangService.GetControlLocalizedString( CapabilityType.Security, "PasswordStatic" );
+			tbJobName.Hint = aggregator.LangService.GetItemLocalizedString( CapabilityType.ftPrintMode, "JobNameCombobox", "JobNameComboboxDocumentName" ) + " " + UserId;
+			lbTitle.Text = aggregator.LangService.GetControlLocalizedString( CapabilityType.ftPrintMode, "PrintModeDlg" );
+			lbJobName.Text = aggregator.LangService.GetControlLocalizedString( CapabilityType.ftPrintMode, "JobNameComboboxLabel" );
+			lbPassword.Text = aggregator.LangService.GetControlLocalizedString( CapabilityType.ftPrintMode, "PasswordStatic" );
 
 			// The converted message is passed to String.Format with the minimum length as argument
 			// 0 and the maximum as argument 1, so it must place them in that order.
-			string passwordMessage = aggregator.LangService.GetControlLocalizedString( CapabilityType.Security, "PasswordInfoStaticAlt" ).ToCSharpFormat( "%d", String.Empty );
+			string passwordMessage = aggregator.LangService.GetControlLocalizedString( CapabilityType.ftPrintMode, "PasswordInfoStaticAlt" ).ToCSharpFormat( "%d", String.Empty );
 
 			tbPass.Hint = String.Format( passwordMessage, passMinLength, passMaxLength );
 			tbPass.MaxLength = passMaxLength;
 
-			lbNotify.Text = aggregator.LangService.GetLocalizedMessage( CapabilityType.Security, "MessageNotificationText" );
+			lbNotify.Text = aggregator.LangService.GetLocalizedMessage( CapabilityType.ftPrintMode, "MessageNotificationText" );
 		}
 
 		#endregion
@@ -176,7 +176,7 @@ namespace TouchBasedUI.Torritix
             var format = formats.Contains( DataFormats.UnicodeText ) ? DataFormats.UnicodeText : DataFormats.Text;
 
             var text = e.SourceDataObject.GetData( format ).ToString();
-            if(Helpers.IsNullOrEmpty( text ))
+            if(string.IsNullOrEmpty( text ))
 			{
 				e.CancelCommand();
 				return;
@@ -206,7 +206,7 @@ namespace TouchBasedUI.Torritix
             // non-blank job name are checked here.
             return tbPass.Text.Length >= passMinLength
                    && tbPass.Text.Length <= passMaxLength
-                   && !Helpers.IsNullOrWhiteSpace( tbJobName.Text );
+                   && !string.IsNullOrWhiteSpace( tbJobName.Text );
 		}
 
         private void btCancel_Click( object sender, RoutedEventArgs e )

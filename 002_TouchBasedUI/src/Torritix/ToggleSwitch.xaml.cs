@@ -6,7 +6,7 @@ namespace TouchBasedUI.Torritix {
 	/// <summary>
 	/// Check box that shows its on or off text as content.
 	/// </summary>
-	public class ToggleSwitch : CheckBox {
+	public class ToggleSwitch : System.Windows.Controls.CheckBox {
 		#region *static vars*
 		/// <summary>
 		/// These defaults are shown until OnText or OffText is set.

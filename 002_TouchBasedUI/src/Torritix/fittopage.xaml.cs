@@ -68,7 +68,7 @@ namespace TouchBasedUI.Torritix
             // Key -1 stands for "None". Choosing it turns fit-to-page off and is never written
             // into featureInfo. It is a boxed int, so comparisons against it must use an int -1,
             // not a ushort.
-            dic[-1] = this.aggregator.LangService.GetItemLocalizedString(CapabilityType.TouchUI, "FitToPageCombo", "None");
+            dic[-1] = this.aggregator.LangService.GetItemLocalizedString(CapabilityType.ftScaling, "FitToPageCombo", "None");
 
             dic.AddRange(this.aggregator.LangService.GetStringsForSet(this.paperSourceData.Type, this.featureInfo.Set));
 

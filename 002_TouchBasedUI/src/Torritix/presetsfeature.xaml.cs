@@ -28,8 +28,8 @@ namespace TouchBasedUI.Torritix
         private static readonly HashSet<FeatureOptionType> skipFromDetails_FeatureOptions = new HashSet<FeatureOptionType>()
                 {
                     FeatureOptionType.XmlNamespaces,
-                    FeatureOptionType.NUp_PageOrder,
-                    FeatureOptionType.NUp_BorderType,
+                    FeatureOptionType.LayoutData_wNupLayout,
+                    FeatureOptionType.LayoutData_wNupBorder,
                     FeatureOptionType.NUp_ContentOrientation,
                     FeatureOptionType.AddErrorDiffusion,
                     FeatureOptionType.ScreenMode,
@@ -46,7 +46,7 @@ namespace TouchBasedUI.Torritix
                     FeatureOptionType.UserDefaultContrast,
                     FeatureOptionType.UserDefaultRedEye,
                     FeatureOptionType.TonerReduction,
-                    FeatureOptionType.MirrorEnabled,
+                    FeatureOptionType.OrientationData_bMirror,
                     FeatureOptionType.NegativeEnabled,
                     FeatureOptionType.ToolboxEnabled,
                     FeatureOptionType.UserResolution,
@@ -65,7 +65,7 @@ namespace TouchBasedUI.Torritix
                     FeatureOptionType.HoldJobsTimeout,
                     FeatureOptionType.JobAccounting,
                     FeatureOptionType.PowerSaveTimeout,
-                    FeatureOptionType.OptionalTray
+                    FeatureOptionType.OptionalTrayData_wOptTray
                 };
 
         public PresetsFeature(PageGenerator pg, ServiceAggregator aggregator, AggregatorBuilder builder,
@@ -140,7 +140,7 @@ namespace TouchBasedUI.Torritix
 
             if (this.aggregator != null)
             {
-                colorSupported = this.aggregator.Service.IsCapabilityEnabled(this.aggregator.Service.GetFeatureName(CapabilityType.Color));
+                colorSupported = this.aggregator.Service.IsCapabilityEnabled(this.aggregator.Service.GetFeatureName(CapabilityType.ftColorMode));
             }
 
             string imageName = null;
@@ -199,7 +199,7 @@ namespace TouchBasedUI.Torritix
                     .ToArray();
             if (details.Length == 0)
             {
-                return this.aggregator.LangService.GetLocalizedMessage(CapabilityType.ConfigUI, "SameAsDefaultText");
+                return this.aggregator.LangService.GetLocalizedMessage(CapabilityType.ftPreviewPresetDetailes, "SameAsDefaultText");
             }
 
             return string.Join("\r\n", details);
@@ -423,7 +423,7 @@ namespace TouchBasedUI.Torritix
 
                 // The passcode is asked for only when hold mode is 4 and no passcode is set yet.
                 if (object.Equals(this.holdMode.Value, (ushort)4)
-                        && this.password.Value.ToString().IsNullOrWhiteSpace())
+                        && string.IsNullOrWhiteSpace(this.password.Value.ToString()))
                 {
                     var dlg = new SecPassCodeDialog(this.aggregator, this.password, this.jobName, this.userId);
 
