@@ -210,7 +210,7 @@ namespace TouchBasedUI.Common
         {
             var texts = printer.Elements("Strings").SelectMany(s => s.Elements("String")
                 .Where(t => Attr(t, "KEY") == source)
-                .Select(t => new { Section = Attr(s, "SECTION") ?? string.Empty, Text = t.Value }));
+                .Select(t => new { Section = Attr(s, "SECTION") ?? string.Empty, Text = t.Value })).ToList();
             var text = texts.FirstOrDefault(t => t.Section == (name ?? string.Empty)) ?? texts.FirstOrDefault(t => t.Section == string.Empty);
             return text == null ? source : text.Text;
         }
@@ -524,6 +524,8 @@ namespace TouchBasedUI.Common
             }
         }
 
+        static readonly MethodInfo MemberwiseCloneMethod = typeof(object).GetMethod("MemberwiseClone", BindingFlags.NonPublic | BindingFlags.Instance);
+
         /// <summary>
         /// A deep copy of feature data, so that no two DevModes share an object.
         /// </summary>
@@ -531,7 +533,7 @@ namespace TouchBasedUI.Common
         {
             if (data == null || data is string || data.GetType().IsPrimitive || data.GetType().IsEnum)
                 return data;
-            object copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(data, null);
+            object copy = MemberwiseCloneMethod.Invoke(data, null);
             foreach (FieldInfo field in data.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
                 field.SetValue(copy, Copy(field.GetValue(data)));
             return copy;
