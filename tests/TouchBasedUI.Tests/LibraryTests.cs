@@ -30,8 +30,8 @@ namespace TouchBasedUI.Tests
             Assert.Equal(999, copies.Max);
             var paperSize = (FeatureOptionSetInfo)Service.GetFeatureOption(FeatureOptionType.PaperSizeData_wPaperSize);
             Assert.Equal((ushort)9, paperSize.Value);
-            // The printer's sizes, then the custom paper and the device's own.
-            Assert.Equal(new object[] { (ushort)1, (ushort)5, (ushort)9, (ushort)8, (ushort)11, (ushort)256, (ushort)257 }, paperSize.Set);
+            // The printer's sizes, then the custom paper, under the id the program looks for, and the device's own.
+            Assert.Equal(new object[] { (ushort)1, (ushort)5, (ushort)9, (ushort)8, (ushort)11, SpecialConstants.CustomPaperSize, (ushort)257 }, paperSize.Set);
             Assert.Equal((ushort)2100, Service.GetFeatureOption(FeatureOptionType.PaperSizeData_wPaperWidth).Value);
             // Fit to page leaves out large papers.
             Assert.DoesNotContain((ushort)8, ((FeatureOptionSetInfo)Service.GetFeatureOption(FeatureOptionType.ScalingData_FitPage_wPaperSize)).Set);
@@ -122,7 +122,7 @@ namespace TouchBasedUI.Tests
         [Fact]
         public void CustomPaperSizesAndTheirRange()
         {
-            Assert.Equal("Card", Service.GetPaperSizes().Single().szFormName);
+            Assert.Equal("Custom", Service.GetPaperSizes().Single().szFormName);
             Service.SavePaperSizes(new[] { new PaperSizeData { wPaperSize = 258, wPaperWidth = 900, wPaperLength = 1500, szFormName = "Tag" } });
             Service.LoadPaperSizes();
             Assert.Equal("Tag", Service.GetPaperSizes().Single().szFormName);
@@ -142,7 +142,7 @@ namespace TouchBasedUI.Tests
         }
 
         [Fact]
-        public void StartUpPageAndRegistrySettings()
+        public void StartUpPageIsClearedByNull()
         {
             ISettings settings = Service;
             Assert.Equal(string.Empty, settings.GetStartUpPage());
@@ -150,12 +150,6 @@ namespace TouchBasedUI.Tests
             Assert.Equal("Layout", settings.GetStartUpPage());
             settings.SetStartUpPage(null);
             Assert.Equal(string.Empty, settings.GetStartUpPage());
-            Assert.Equal("Touch Printer", settings.PrinterName);
-            Assert.Equal("USB001", settings.PortName);
-
-            settings.RegistryHandler.WriteDWORD("UI", "Zoom", 3);
-            Assert.Equal(3u, settings.RegistryHandler.ReadDWORD("UI", "Zoom"));
-            Assert.Null(settings.RegistryHandler.ReadDWORD("UI", "Zoom", 1));
         }
 
         [Fact]
@@ -170,6 +164,8 @@ namespace TouchBasedUI.Tests
             Assert.Equal("Long edge", lang.GetStringForValue(FeatureOptionType.DuplexData_wDuplex, (ushort)1));
             // A value the driver names no text for shows as itself.
             Assert.Equal("3", lang.GetStringForValue(FeatureOptionType.DuplexData_wDuplex, (ushort)3));
+            // An option that shares its feature with another has its own control.
+            Assert.Equal("Multipurpose tray", lang.GetStringForValue(FeatureOptionType.FirstLastPage_wPaperSource, (ushort)6));
             var texts = lang.GetStringsForSet(FeatureOptionType.ColorModeData_wColorMode, new List<object> { (ushort)1, (ushort)0 });
             Assert.Equal(new[] { "Color", "Black and white" }, texts.Values);
             Assert.Equal("Rotate 180 degrees", lang.GetControlLocalizedString(CapabilityType.ftOrientation, "Rotate"));

@@ -195,9 +195,9 @@ namespace TouchBasedUI.Torritix
             DataTemplate retTemplate = new DataTemplate();
             string strContent = null;
 
-            // Only the boxed DevModeDef.ColorMode.Color value matches. Anything else, including
-            // null or the same number boxed as int, gets the grey icon.
-            if (object.Equals(DevModeDef.ColorMode.Color, item))
+            // The item is a boxed ushort from the option's set. Only the colour value matches;
+            // anything else, including null, gets the grey icon.
+            if (object.Equals((ushort)DevModeDef.ColorMode.Color, item))
             {
                 strContent = " pack://application:,,,/Res/pd_common_colormode_color.png";
             }

@@ -565,6 +565,7 @@ namespace TouchBasedUI.Torritix
 
                 this.aggregator.BatchUpdate.Update(
                                    sender as FrameworkElement, 
+                                   this.layoutMode, 
                                    this.nupCount, 
                                    this.nupBookletCount, 
                                    this.nupOrder);
