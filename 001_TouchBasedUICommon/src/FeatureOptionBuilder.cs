@@ -77,7 +77,7 @@ namespace TouchBasedUI.Common
             // ftUnknown placeholder, so the switch below only sees real features.
             if (!Enum.IsDefined(typeof(CapabilityType), type) || (type == CapabilityType.ftUnknown))
             {
-                throw new ArgumentNullException("type");
+                throw new ArgumentOutOfRangeException("type");
             }
 
             List<FeatureOptionInfo> lst = new List<FeatureOptionInfo>();

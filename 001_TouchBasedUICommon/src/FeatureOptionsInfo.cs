@@ -271,9 +271,10 @@ namespace TouchBasedUI.Common
             if (t == null)
                 throw new ArgumentException("to2");
 
-            // Only Set is copied here; warning and error lists on the clone stay empty.
             base.CopyTo(t);
             t.Set = new List<object>(Set);
+            t.WarningSet = new List<object>(WarningSet);
+            t.ErrorSet = new List<object>(ErrorSet);
         }
 
         public override FeatureOptionInfo Clone()

@@ -77,8 +77,8 @@ namespace TouchBasedUI.Common
                             var k = o.GetPageOrderStrings(orientValue, nupCountValue);
                             var c = DataToOptionMapping.GetCapabilityType(FeatureOptionType.LayoutData_wNupLayout);
                             // Each page-order string is replaced by its localized text, keeping
-                            // the same keys.
-                            k = k.ToDictionary(t => t.Key, dude => _langService.GetItemLocalizedString(c,"PageOrderCombo", dude.Value));
+                            // the same keys; without a language service the strings stay as they are.
+                            k = k.ToDictionary(t => t.Key, dude => _langService == null ? dude.Value : _langService.GetItemLocalizedString(c,"PageOrderCombo", dude.Value));
                             // Value is matched with object Equals, so it must be the same boxed
                             // type as the dictionary keys; First throws when no key matches.
                             return k.Where(i=> Equals(i.Key,Value)).Select(i => i.Value).First();

@@ -96,6 +96,8 @@ namespace TouchBasedUI.Tests
             // The page order's text depends on the preset's orientation and pages per sheet.
             Assert.Equal("Right to left", details.Single(d => d.Type == FeatureOptionType.LayoutData_wNupLayout).LocalizedValue);
             Assert.Equal("Black and white", Selector.GetPreset("Eco").Details.Single(d => d.Type == FeatureOptionType.ColorModeData_wColorMode).LocalizedValue);
+            // An item made without a language service names the page order in its own words.
+            Assert.Equal("Right, then Down", new PresetDetailItem { Type = FeatureOptionType.LayoutData_wNupLayout, Value = (ushort)DevModeDef.NupOrder.OrderLRD }.LocalizedValue);
         }
 
         [Fact]
