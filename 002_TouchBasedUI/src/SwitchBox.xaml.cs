@@ -77,10 +77,8 @@ namespace TouchBasedUI
 				tbLabel.Text = GetLabelText( aggregator, featureInfo.Type );
 				tbLabel.Visibility = Visibility.Visible;
 			}
-			// Unboxing requires trueValue to be a boxed ushort, or this throws
-			// InvalidCastException. The check is true only when featureInfo.Value is also a boxed
-			// ushort of the same value.
-			cbContent.SetChecked( Equals( featureInfo.Value, (UInt16)trueValue ) );
+			// Numbers compare by value, so trueValue may be a ushort, an int or an enum member.
+			cbContent.SetChecked( Helpers.Equals( featureInfo.Value, trueValue ) );
 
 			// Handlers are attached after the initial state is set, so showing the stored value
 			// does not write it back.
@@ -101,7 +99,7 @@ namespace TouchBasedUI
 			// update.
 			if (featureInfo.IsNeedUpdateAfterReset || e.Initiators.Contains( featureInfo ))
 			{
-				cbContent.IsChecked = Equals( featureInfo.Value, (UInt16)trueValue );
+				cbContent.IsChecked = Helpers.Equals( featureInfo.Value, trueValue );
 			}
 
 			Subscribe();

@@ -49,6 +49,7 @@ namespace TouchBasedUI.Torritix
             }
 
             featureInfo = cnt;
+            UnSubscribe();
 
             // Only the Long and Short entries of the set go into the combo; any other value is
             // shown by the switch being off instead.
@@ -64,9 +65,9 @@ namespace TouchBasedUI.Torritix
             // so turning the switch on always has an edge choice to send.
             cbContent.SelectedValue = (((ushort)featureInfo.Value == (ushort)DevModeDef.DuplexMode.DuplexLongEdge || (ushort)featureInfo.Value == (ushort)DevModeDef.DuplexMode.DuplexShortEdge) ? featureInfo.Value : (object)(ushort)DevModeDef.DuplexMode.DuplexShortEdge);
 
-            // The switch is on exactly when the value is Long or Short. On the constructor's call
-            // the handlers are attached only by Subscribe below, so these initial assignments are
-            // not written back.
+            // The switch is on exactly when the value is Long or Short. The handlers are detached
+            // above and attached again only by Subscribe below, so these assignments are not
+            // written back.
             swBox.SetChecked(((ushort)featureInfo.Value == (ushort)DevModeDef.DuplexMode.DuplexLongEdge || (ushort)featureInfo.Value == (ushort)DevModeDef.DuplexMode.DuplexShortEdge));
             cbContent.Visibility = ((swBox.IsChecked ?? false) ? Visibility.Visible : Visibility.Collapsed);
 

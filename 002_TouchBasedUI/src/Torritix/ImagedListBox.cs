@@ -48,8 +48,9 @@ namespace TouchBasedUI.Torritix
             }
 
             this.featureInfo = cnt;
-            // In the constructor the initial selection is made before Subscribe, so it is not
-            // pushed back as an update.
+            // The selection is made while the handler is detached, so it is not pushed back as an
+            // update.
+            this.UnSubscribe();
             this.cbContent.ItemsSource = this.featureInfo.Set;
             this.cbContent.SelectedItem = this.featureInfo.Value;
             this.cbContent.ItemTemplateSelector = selector;

@@ -411,9 +411,11 @@ namespace TouchBasedUI.Torritix
                     if (isCustomCast)
                     {
                         // This unboxing only succeeds when Value holds a boxed ushort, which is
-                        // what the LostFocus handlers store.
-                        WidthValue = (ushort)featureWidthInfo.Value;
-                        HeightValue = (ushort)featureHeightInfo.Value;
+                        // what the LostFocus handlers store. The custom paper keeps the new size.
+                        customPaperSize.wPaperWidth = (ushort)featureWidthInfo.Value;
+                        customPaperSize.wPaperLength = (ushort)featureHeightInfo.Value;
+                        WidthValue = customPaperSize.wPaperWidth;
+                        HeightValue = customPaperSize.wPaperLength;
                     }
                     spSize.Visibility = isCustomCast ? Visibility.Visible : Visibility.Hidden;
 
@@ -454,7 +456,9 @@ namespace TouchBasedUI.Torritix
 
         private void tbWidth_LostFocus(object sender, RoutedEventArgs e)
         {
-            DisplayedWidthValue = tbWidth.Text;
+            // Unchanged text is not parsed again, so the rounded display does not alter the size.
+            if (DisplayedWidthValue != tbWidth.Text)
+                DisplayedWidthValue = tbWidth.Text;
             // The value just entered may have been clamped or reformatted, so the box is rewritten
             // to show the value that is actually stored.
             if (DisplayedWidthValue != tbWidth.Text)
@@ -471,7 +475,8 @@ namespace TouchBasedUI.Torritix
 
         private void tbHeight_LostFocus(object sender, RoutedEventArgs e)
         {
-            DisplayedHeightValue = tbHeight.Text;
+            if (DisplayedHeightValue != tbHeight.Text)
+                DisplayedHeightValue = tbHeight.Text;
             if (DisplayedHeightValue != tbHeight.Text)
                 tbHeight.Text = DisplayedHeightValue;
 

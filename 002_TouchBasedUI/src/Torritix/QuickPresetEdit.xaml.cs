@@ -27,6 +27,7 @@ namespace TouchBasedUI.Torritix
         private const int MAX_LENGTH = 26;
         private PresetSettings settings;
         private ServiceAggregator aggregator;
+        private byte[] pickedImage;
 
         /// <summary>
         /// Parameterless constructor.
@@ -237,6 +238,10 @@ namespace TouchBasedUI.Torritix
         private void btnOk_Execute()
         {
             settings.SetPresetName(presetName.Text);
+            if (pickedImage != null)
+            {
+                settings.SetImage(pickedImage);
+            }
             this.Result = true;
             this.Close();
         }
@@ -322,8 +327,8 @@ namespace TouchBasedUI.Torritix
             if (result.HasValue && result.Value)
             {
                 byte[] image = Helpers.GetResizedImage(dlg.FileName, 200, 200);
-                // The picture is stored in settings as soon as it is picked, before OK or Cancel.
-                settings.SetImage(image);
+                // The picture goes into settings only when OK is pressed.
+                pickedImage = image;
                 BitmapImage bitmap = new BitmapImage();
                 bitmap.BeginInit();
                 bitmap.StreamSource = new MemoryStream(image);

@@ -34,6 +34,13 @@ namespace TouchBasedUI.Torritix
             MouseLeftButtonDown += TouchWindow_MouseLeftButtonDown;
             Initialized += TouchWindow_Initialized;
             Loaded += TouchWindow_Loaded;
+            Closed += TouchWindow_Closed;
+        }
+
+        void TouchWindow_Closed(object sender, System.EventArgs e)
+        {
+            // The static event would keep a closed window alive, so it is released here.
+            SystemEvents.DisplaySettingsChanged -= SystemEvents_DisplaySettingsChanged;
         }
 
         void TouchWindow_Loaded(object sender, RoutedEventArgs e)

@@ -141,7 +141,7 @@ namespace TouchBasedUI.Torritix
                 }
                 else
                 {
-                    if (!Equals(featureInfo.Value, tb.Text))
+                    if (!Equals(featureInfo.Value, tempValue))
                     {
                         featureInfo.SetValue(tempValue);
                         aggregator.BatchUpdate.Update( sender as FrameworkElement, featureInfo );

@@ -159,7 +159,7 @@ namespace TouchBasedUI.Torritix
             }
             else if (id == 2003) // Quick Thumb image for 1up 1sided quick preset
             {
-                imageName = colorSupported ? "Preview/pd_p_c_1up_1side.png" : "Preview/pd_p_c_1up_1side.png";
+                imageName = colorSupported ? "Preview/pd_p_c_1up_1side.png" : "Preview/pd_p_g_1up_1side.png";
             }
             else
             {
