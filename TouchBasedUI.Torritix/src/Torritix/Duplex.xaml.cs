@@ -10,7 +10,7 @@ using TouchBasedUI.Common;
 namespace TouchBasedUI.Torritix
 {
     /// <summary>
-    /// Interaction logic for Dulex.xaml
+    /// Interaction logic for Duplex.xaml
     /// </summary>
     public partial class Duplex : UserControl
     {
