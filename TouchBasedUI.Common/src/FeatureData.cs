@@ -151,7 +151,7 @@ namespace TouchBasedUI.Common.Base
         /// <summary>
         /// Two watermarks are the same one when they differ at most by their charset.
         /// </summary>
-        public static readonly IEqualityComparer<WatermarkData> WithourCharsetComparer = new CharsetIgnoringComparer();
+        public static readonly IEqualityComparer<WatermarkData> WithoutCharsetComparer = new CharsetIgnoringComparer();
 
         class CharsetIgnoringComparer : IEqualityComparer<WatermarkData>
         {

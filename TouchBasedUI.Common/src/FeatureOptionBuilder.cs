@@ -19,7 +19,7 @@ namespace TouchBasedUI.Common
         /// <summary>
         /// Feature service class
         /// </summary>
-        private FeatureService FEatureService;
+        private FeatureService featureService;
 
         /// <summary>
         /// createdFeatures variable
@@ -50,7 +50,7 @@ namespace TouchBasedUI.Common
             // Both services are required for the lifetime of the builder. The constructor rejects
             // null so the later calls need no checks.
             this.service = service;
-            this.FEatureService = fService;
+            this.featureService = fService;
         }
 
         #endregion Constructor
@@ -247,7 +247,7 @@ namespace TouchBasedUI.Common
             }
 
             //// add or update feature state (enabled, disabled)
-            lst.ForEach(el => this.FEatureService.UpdateOptionState(devMode, el));
+            lst.ForEach(el => this.featureService.UpdateOptionState(devMode, el));
 
             return lst;
         }
@@ -429,7 +429,7 @@ namespace TouchBasedUI.Common
             glossyInfo.SetValue(data.bGlossy);
             // The glossy switch is always added with the current value, but it is visible only
             // when the glossy printing capability is enabled.
-            glossyInfo.IsVisible = this.FEatureService.IsCapabilityEnabled(CapabilityType.ctGlossyPrinting);
+            glossyInfo.IsVisible = this.featureService.IsCapabilityEnabled(CapabilityType.ctGlossyPrinting);
             lst.Add(glossyInfo);
 
             return lst;
@@ -451,10 +451,10 @@ namespace TouchBasedUI.Common
 
             LangService lang = new LangService(this.service);
 
-            // Standard sizes come first, then sizes from FEatureService and custom device papers.
+            // Standard sizes come first, then sizes from featureService and custom device papers.
             // Union removes duplicates between the last two, and the Distinct below removes
             // overlaps with the first.
-            enValues.AddRange(this.FEatureService.GetPaperSizes()
+            enValues.AddRange(this.featureService.GetPaperSizes()
                 .Select(itm => itm.wPaperSize)
                 .Union(this.service.GetCustomDevicePapers().Select(itm => itm.wPaperSize))
                 .Cast<object>());
@@ -956,14 +956,14 @@ namespace TouchBasedUI.Common
             // first position even when the stored list also contains it.
             var data = this.service.DefaultDevMode.GetFeatureData<WatermarkData>(CapabilityType.ftWaterMark);
             watermarks.Add(data);
-            watermarks.AddRange(this.FEatureService.GetWatermarks().Cast<object>());
+            watermarks.AddRange(this.featureService.GetWatermarks().Cast<object>());
             // Distinct uses the default equality of the entries, so exact duplicates collapse
             // before the lookup. Entries that differ only by charset are both kept.
             watermarks = watermarks.Distinct().ToList();
 
             // The match ignores the charset. This lets a stored watermark that differs from the
             // current one only by wCharset still count as the same entry.
-            var index = watermarks.FindIndex(w => WatermarkData.WithourCharsetComparer.Equals((WatermarkData)w, currentData));
+            var index = watermarks.FindIndex(w => WatermarkData.WithoutCharsetComparer.Equals((WatermarkData)w, currentData));
             if (index < 0)
             {
                 // When the current watermark is not in the list, index is set to the position the
@@ -1203,8 +1203,8 @@ namespace TouchBasedUI.Common
             //// paper size
             var lstPaperSize = this.service.GetSetForOption(CapabilityType.ftPaperSize);
             // The paper size set from the handler service is replaced by the set that
-            // FEatureService returns for scaling. Only that returned set is offered.
-            lstPaperSize = this.FEatureService.UpdateSetForScalingPaperSize(lstPaperSize);
+            // featureService returns for scaling. Only that returned set is offered.
+            lstPaperSize = this.featureService.UpdateSetForScalingPaperSize(lstPaperSize);
             List<object> enValues = new List<object>(lstPaperSize.Count);
             enValues.AddRange(lstPaperSize.Select(el => (object)el));
             FeatureOptionSetInfo optInfo = new FeatureOptionSetInfo(FeatureOptionType.ScalingData_FitPage_wPaperSize, enValues);
@@ -1250,7 +1250,7 @@ namespace TouchBasedUI.Common
 
             var data = (LayoutData)o;
 
-            bool duplexSupport = this.FEatureService.IsCapabilityEnabled(CapabilityType.ftDuplex);
+            bool duplexSupport = this.featureService.IsCapabilityEnabled(CapabilityType.ftDuplex);
 
             //// mode
             List<ushort> enValuesMode = new List<ushort>()

@@ -269,7 +269,7 @@ namespace TouchBasedUI.Common
 
             FeatureOptionSetInfo t = to as FeatureOptionSetInfo;
             if (t == null)
-                throw new ArgumentException("to2");
+                throw new ArgumentException("to");
 
             base.CopyTo(t);
             t.Set = new List<object>(Set);
@@ -313,7 +313,7 @@ namespace TouchBasedUI.Common
 
             FeatureOptionSetWithAttributeInfo t = to as FeatureOptionSetWithAttributeInfo;
             if (t == null)
-                throw new ArgumentException("to2");
+                throw new ArgumentException("to");
 
             base.CopyTo(t);
             t.ItemToAttribute = new Dictionary<object, object>(ItemToAttribute);
@@ -362,7 +362,7 @@ namespace TouchBasedUI.Common
                 throw new ArgumentNullException("to");
             FeatureOptionIntRangeInfo t = to as FeatureOptionIntRangeInfo;
             if (t == null)
-                throw new ArgumentException("to2");
+                throw new ArgumentException("to");
             base.CopyTo(t);
             t.Min = Min;
             t.Max = Max;
@@ -397,7 +397,7 @@ namespace TouchBasedUI.Common
 
             FeatureOptionTextInfo t = to as FeatureOptionTextInfo;
             if (t == null)
-                throw new ArgumentException("to2");
+                throw new ArgumentException("to");
 
             base.CopyTo(t);
             t.MinLength = MinLength;

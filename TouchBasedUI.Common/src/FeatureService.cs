@@ -56,7 +56,7 @@ namespace TouchBasedUI.Common
         }
 
         PresetItem EditedPreset;
-        private string focusefcntrlId = String.Empty;
+        private string focusedCntrlId = String.Empty;
         private FeatureHandlerService featureHandler = null;
 
         private EventHandler<ServiceUpdatedEventArgs> ValuesUpdatedDelegate;
@@ -72,7 +72,7 @@ namespace TouchBasedUI.Common
         private CapabilityType focusedCapability;
         private bool callHelpOnFocus = false;
         private TouchBasedUI.Common.Services.FeatureConstraints ConstraintService;
-        private Dictionary<FeatureOptionType, bool> CashedEcoItms = null;
+        private Dictionary<FeatureOptionType, bool> cachedEcoItems = null;
         #endregion
 
         private List<PresetItem> Presets = new List<PresetItem>(5);
@@ -150,7 +150,7 @@ namespace TouchBasedUI.Common
             var featureOptions_Default = LoadFeatureValues(featureHandler.DefaultDevMode).ToDictionary(o => o.Type);
             // Feature tree items are flattened, and each feature id becomes its option types.
             // Distinct drops types shared by several features.
-            var featureOptionTypes = featureTree.Items.SelectHeirarchically(item => item.Items)
+            var featureOptionTypes = featureTree.Items.SelectHierarchically(item => item.Items)
                 .Where(item => item.Type == PageItemType.Feature)
                 .SelectMany(featureTreeItem =>
                 {
@@ -339,13 +339,13 @@ namespace TouchBasedUI.Common
         {
             Mouse.OverrideCursor = null;
             this.callHelpOnFocus = false;
-            this.featureHandler.CallHelp(this.focusedCapability, this.focusefcntrlId, parentWindow);
+            this.featureHandler.CallHelp(this.focusedCapability, this.focusedCntrlId, parentWindow);
         }
         public void SetFocusedControl(FeatureOptionType type, string cntrlID, Window parentWindow)
         {
             CapabilityType ct = DataToOptionMapping.GetCapabilityType(type);
             this.focusedCapability = ct;
-            this.focusefcntrlId = cntrlID ?? string.Empty;
+            this.focusedCntrlId = cntrlID ?? string.Empty;
             if (this.callHelpOnFocus)
             {
                 this.CallHelp(parentWindow);
@@ -469,12 +469,10 @@ namespace TouchBasedUI.Common
             {
                 ct = CapabilityType.ctScalingRatio;
             }
-            List<FeatureReason> UReasons;
             // The selected preset's DevMode is checked while a preset is active. Otherwise the
             // current DevMode is used.
             FeatureHandlerService.DevMode devMode = selectedPreset != null ? selectedPreset.DevMode : featureHandler.CurrentDevMode;
-            FeatureState state = devMode.GetCapabilityState(ct, (ushort)value, out UReasons);
-            reasons = UReasons;
+            FeatureState state = devMode.GetCapabilityState(ct, (ushort)value, out reasons);
             UIItemState res = UIItemState.None;
             // Optional maps to Warning and disabled to Error. Every other state is None.
             if (state == FeatureState.fsOptional)
@@ -547,22 +545,22 @@ namespace TouchBasedUI.Common
             if (optionSet == null)
                 return;
 
-            List<object> opDiabled = new List<object>();
-            List<object> opEnabled = new List<object>();
+            List<object> opDisabled = new List<object>();
+            List<object> opWarning = new List<object>();
             UIItemState state;
             foreach (var val in optionSet.Set)
             {
                 state = GetItemState(optionSet.Type, val);
                 if (state == UIItemState.Error)
                 {
-                    opDiabled.Add(val);
+                    opDisabled.Add(val);
                 }
                 else if (state == UIItemState.Warning)
                 {
-                    opEnabled.Add(val);
+                    opWarning.Add(val);
                 }
             }
-            optionSet.UpdateItemsStates(opDiabled, opEnabled);
+            optionSet.UpdateItemsStates(opDisabled, opWarning);
         }
 
         /// <summary>
@@ -649,9 +647,7 @@ namespace TouchBasedUI.Common
                         {
                             op.MinLength = 1;
                             CapabilityType ct = DataToOptionMapping.GetCapabilityType(option.Type);
-                            string ae = featureHandler.GetCapabilityAttribute(ct, "ALPHANUMEXT");
-                            bool ae1 = string.Equals("TRUE", ae);
-                            op.IsAlphanumExtended = ae1;
+                            op.IsAlphanumExtended = string.Equals("TRUE", featureHandler.GetCapabilityAttribute(ct, "ALPHANUMEXT"));
 
                             string item = string.Format("{0}={1}", "VALUE", (ushort)0);
                             string attr = featureHandler.GetCapabilityItemAttribute(ct, item, "MAXUSERID");
@@ -695,9 +691,7 @@ namespace TouchBasedUI.Common
                             // 32 unless MAX is set.
                             op.MinLength = 4;
                             CapabilityType ct = DataToOptionMapping.GetCapabilityType(option.Type);
-                            string ae = featureHandler.GetCapabilityAttribute(ct, "ALPHANUMEXT");
-                            bool ae1 = string.Equals("TRUE", ae);
-                            op.IsAlphanumExtended = ae1;
+                            op.IsAlphanumExtended = string.Equals("TRUE", featureHandler.GetCapabilityAttribute(ct, "ALPHANUMEXT"));
 
                             string item = string.Format("{0}={1}", "VALUE", (ushort)0);
                             string attr = featureHandler.GetCapabilityItemAttribute(ct, item, "MAX");
@@ -735,9 +729,7 @@ namespace TouchBasedUI.Common
                         if (op != null)
                         {
                             CapabilityType ct = DataToOptionMapping.GetCapabilityType(option.Type);
-                            string ae = featureHandler.GetCapabilityAttribute(ct, "ALPHANUMEXT");
-                            bool ae1 = string.Equals("TRUE", ae);
-                            op.IsAlphanumExtended = ae1;
+                            op.IsAlphanumExtended = string.Equals("TRUE", featureHandler.GetCapabilityAttribute(ct, "ALPHANUMEXT"));
 
                             string item = string.Format("{0}={1}", "VALUE", (ushort)DevModeDef.JobAccountingType.PinCode);
                             string attr = featureHandler.GetCapabilityItemAttribute(ct, item, "ALPHANUM");
@@ -796,35 +788,33 @@ namespace TouchBasedUI.Common
                             op.MinLength = 4;
                             op.MaxLength = 4;
                             CapabilityType ct = DataToOptionMapping.GetCapabilityType(option.Type);
-                            string ae = featureHandler.GetCapabilityAttribute(ct, "ALPHANUMEXT");
-                            bool ae1 = string.Equals("TRUE", ae);
-                            op.IsAlphanumExtended = ae1;
+                            op.IsAlphanumExtended = string.Equals("TRUE", featureHandler.GetCapabilityAttribute(ct, "ALPHANUMEXT"));
 
-                            string sae = featureHandler.GetCapabilityAttribute(ct, "ALPHANUMPASS");
-                            op.IsAlphanum = !string.Equals(sae, "FALSE");
+                            string attr = featureHandler.GetCapabilityAttribute(ct, "ALPHANUMPASS");
+                            op.IsAlphanum = !string.Equals(attr, "FALSE");
 
-                            sae = featureHandler.GetCapabilityAttribute(ct, "MAXPASS");
+                            attr = featureHandler.GetCapabilityAttribute(ct, "MAXPASS");
                             int val = 0;
-                            if (int.TryParse(sae, out val))
+                            if (int.TryParse(attr, out val))
                             {
                                 op.MaxLength = val;
                             }
 
-                            sae = featureHandler.GetCapabilityAttribute(ct, "MINPASS");
+                            attr = featureHandler.GetCapabilityAttribute(ct, "MINPASS");
                             val = 0;
-                            if (int.TryParse(sae, out val))
+                            if (int.TryParse(attr, out val))
                             {
                                 op.MinLength = val;
                             }
 
-                            sae = featureHandler.GetCapabilityAttribute(ct, "PWINVALIDTKN");
-                            if (sae == null)
+                            attr = featureHandler.GetCapabilityAttribute(ct, "PWINVALIDTKN");
+                            if (attr == null)
                             {
                                 op.RestrictedSymbols = string.Empty;
                             }
                             else
                             {
-                                op.RestrictedSymbols = sae;
+                                op.RestrictedSymbols = attr;
                             }
                         }
                     }
@@ -836,9 +826,7 @@ namespace TouchBasedUI.Common
                             op.MinLength = 0;
                             op.MaxLength = 64;
                             CapabilityType ct = DataToOptionMapping.GetCapabilityType(option.Type);
-                            string ae = featureHandler.GetCapabilityAttribute(ct, "ALPHANUMEXT");
-                            bool ae1 = string.Equals("TRUE", ae);
-                            op.IsAlphanumExtended = ae1;
+                            op.IsAlphanumExtended = string.Equals("TRUE", featureHandler.GetCapabilityAttribute(ct, "ALPHANUMEXT"));
 
                             string str = featureHandler.GetCapabilityAttribute(ct, "JOBINVALIDTKN");
                             if (str == null)
@@ -863,9 +851,7 @@ namespace TouchBasedUI.Common
                             op.MinLength = 0;
                             op.MaxLength = 20;
                             CapabilityType ct = DataToOptionMapping.GetCapabilityType(option.Type);
-                            string ae = featureHandler.GetCapabilityAttribute(ct, "ALPHANUMEXT");
-                            bool ae1 = string.Equals("TRUE", ae);
-                            op.IsAlphanumExtended = ae1;
+                            op.IsAlphanumExtended = string.Equals("TRUE", featureHandler.GetCapabilityAttribute(ct, "ALPHANUMEXT"));
 
                             string str = featureHandler.GetCapabilityAttribute(ct, "UIDINVALIDTKN");
                             if (str == null)
@@ -890,10 +876,9 @@ namespace TouchBasedUI.Common
                         if (op != null)
                         {
                             CapabilityType ct = DataToOptionMapping.GetCapabilityType(option.Type);
-                            string ae = featureHandler.GetCapabilityAttribute(ct, "SUPPORTADMINFORCED");
+                            string attr = featureHandler.GetCapabilityAttribute(ct, "SUPPORTADMINFORCED");
                             // The admin password shows unless the attribute is exactly FALSE.
-                            bool ae1 = !string.Equals("FALSE", ae);
-                            if (ae1)
+                            if (!string.Equals("FALSE", attr))
                             {
                                 op.IsVisible = true;
                             }
@@ -906,10 +891,10 @@ namespace TouchBasedUI.Common
                     #endregion
                 }
             }
-            // This fills the cache and must come before the CashedEcoItms lookup below, which
+            // This fills the cache and must come before the cachedEcoItems lookup below, which
             // would fail while the cache is null.
             var ecoItms = GetEcoItemsInEco();
-            if (CashedEcoItms.Keys.Contains(option.Type))
+            if (cachedEcoItems.Keys.Contains(option.Type))
             {
                 bool value = ecoItms[option.Type];
                 // Eco items that the driver reports as unsupported are hidden. Supported items
@@ -977,23 +962,23 @@ namespace TouchBasedUI.Common
         {
             ushort EcoMode = ecodata.wType;
             EcoState state = GetEcoState(EcoMode);
-            EcoPrintingData getAdminFordEcoData = featureHandler.GetEcoData();
-            EcoPrintingData getDeviceDefEcoData = featureHandler.DefaultDevMode.GetFeatureData<EcoPrintingData>(CapabilityType.ftEco);
+            EcoPrintingData adminEcoData = featureHandler.GetEcoData();
+            EcoPrintingData deviceDefaultEcoData = featureHandler.DefaultDevMode.GetFeatureData<EcoPrintingData>(CapabilityType.ftEco);
             switch (state)
             {
                 case EcoState.esOff:
-                    ecodata.bSkipBlankPages = getDeviceDefEcoData.bSkipBlankPages;
-                    ecodata.Duplex = getDeviceDefEcoData.Duplex;
+                    ecodata.bSkipBlankPages = deviceDefaultEcoData.bSkipBlankPages;
+                    ecodata.Duplex = deviceDefaultEcoData.Duplex;
                     {
                         // N-up page order and border survive the default layout being restored.
                         ushort unup = ecodata.Layout.wNupLayout; ushort border = ecodata.Layout.wNupBorder;
-                        ecodata.Layout = getDeviceDefEcoData.Layout;
+                        ecodata.Layout = deviceDefaultEcoData.Layout;
                         ecodata.Layout.wNupLayout = unup; ecodata.Layout.wNupBorder = border;
                     }
-                    ecodata.wColorMode = getDeviceDefEcoData.wColorMode;
-                    ecodata.wDeviceStatus = getDeviceDefEcoData.wDeviceStatus;
-                    ecodata.wQuality = getDeviceDefEcoData.wQuality;
-                    ecodata.wTonerSave = getDeviceDefEcoData.wTonerSave;
+                    ecodata.wColorMode = deviceDefaultEcoData.wColorMode;
+                    ecodata.wDeviceStatus = deviceDefaultEcoData.wDeviceStatus;
+                    ecodata.wQuality = deviceDefaultEcoData.wQuality;
+                    ecodata.wTonerSave = deviceDefaultEcoData.wTonerSave;
                     break;
                 case EcoState.esOn:
                     if (IsFeatureAvailable(CapabilityType.ftDuplex))
@@ -1001,7 +986,7 @@ namespace TouchBasedUI.Common
                         // Duplex is forced only when the user has not already chosen long or
                         // short.
                         if (ecodata.Duplex.wDuplex != (ushort)DevModeDef.DuplexMode.DuplexLongEdge && ecodata.Duplex.wDuplex != (ushort)DevModeDef.DuplexMode.DuplexShortEdge)
-                            ecodata.Duplex = getAdminFordEcoData.Duplex;
+                            ecodata.Duplex = adminEcoData.Duplex;
                     }
                     if (IsFeatureAvailable(CapabilityType.ftLayout))
                     {
@@ -1010,54 +995,54 @@ namespace TouchBasedUI.Common
                         if (ecodata.Layout.wLayoutMode != (ushort)DevModeDef.LayoutMode.LayoutBooklet && ecodata.Layout.wLayoutMode != (ushort)DevModeDef.LayoutMode.LayoutPoster)
                         {
                             ushort border = ecodata.Layout.wNupBorder;
-                            ecodata.Layout = getAdminFordEcoData.Layout;
+                            ecodata.Layout = adminEcoData.Layout;
                             ecodata.Layout.wNupBorder = border;
                         }
                     }
                     if (IsFeatureAvailable(CapabilityType.ftColorMode))
-                        ecodata.wColorMode = getAdminFordEcoData.wColorMode;
+                        ecodata.wColorMode = adminEcoData.wColorMode;
                     if (IsFeatureAvailable(CapabilityType.ftQuality))
-                        ecodata.wQuality = getAdminFordEcoData.wQuality;
+                        ecodata.wQuality = adminEcoData.wQuality;
                     if (IsFeatureAvailable(CapabilityType.ftSkipBlankPages))
-                        ecodata.bSkipBlankPages = getAdminFordEcoData.bSkipBlankPages;
+                        ecodata.bSkipBlankPages = adminEcoData.bSkipBlankPages;
                     if (IsFeatureAvailable(CapabilityType.ftTonerSave))
-                        ecodata.wTonerSave = getAdminFordEcoData.wTonerSave;
+                        ecodata.wTonerSave = adminEcoData.wTonerSave;
                     break;
                 case EcoState.esPrinterOff:
                     if (ecodata.Duplex.wDuplex == (ushort)DevModeDef.DuplexMode.DuplexLongEdge || ecodata.Duplex.wDuplex == (ushort)DevModeDef.DuplexMode.DuplexShortEdge)
-                        ecodata.Duplex = getDeviceDefEcoData.Duplex;
+                        ecodata.Duplex = deviceDefaultEcoData.Duplex;
                     if (ecodata.Layout.wLayoutMode == (ushort)DevModeDef.LayoutMode.LayoutBooklet || ecodata.Layout.wLayoutMode == (ushort)DevModeDef.LayoutMode.LayoutPoster)
-                        ecodata.Layout = getDeviceDefEcoData.Layout;
+                        ecodata.Layout = deviceDefaultEcoData.Layout;
                     // Only fields equal to the admin value go back to default, so user changes
                     // stay.
-                    if (ecodata.wColorMode == getAdminFordEcoData.wColorMode)
-                        ecodata.wColorMode = getDeviceDefEcoData.wColorMode;
-                    if (ecodata.wQuality == getAdminFordEcoData.wQuality)
-                        ecodata.wQuality = getDeviceDefEcoData.wQuality;
-                    if (ecodata.bSkipBlankPages == getAdminFordEcoData.bSkipBlankPages)
-                        ecodata.bSkipBlankPages = getDeviceDefEcoData.bSkipBlankPages;
-                    if (ecodata.wTonerSave == getAdminFordEcoData.wTonerSave)
-                        ecodata.wTonerSave = getDeviceDefEcoData.wTonerSave;
+                    if (ecodata.wColorMode == adminEcoData.wColorMode)
+                        ecodata.wColorMode = deviceDefaultEcoData.wColorMode;
+                    if (ecodata.wQuality == adminEcoData.wQuality)
+                        ecodata.wQuality = deviceDefaultEcoData.wQuality;
+                    if (ecodata.bSkipBlankPages == adminEcoData.bSkipBlankPages)
+                        ecodata.bSkipBlankPages = deviceDefaultEcoData.bSkipBlankPages;
+                    if (ecodata.wTonerSave == adminEcoData.wTonerSave)
+                        ecodata.wTonerSave = deviceDefaultEcoData.wTonerSave;
                     break;
                 case EcoState.esPrinterOn:
                 case EcoState.esPrinterAFOn:
                     if (IsFeatureAvailable(CapabilityType.ftDuplex))
-                        ecodata.Duplex = getAdminFordEcoData.Duplex;
+                        ecodata.Duplex = adminEcoData.Duplex;
                     if (IsFeatureAvailable(CapabilityType.ftLayout))
                     {
                         ushort b1 = ecodata.Layout.wNupLayout, b2 = ecodata.Layout.wNupBorder;
-                        ecodata.Layout = getAdminFordEcoData.Layout;
+                        ecodata.Layout = adminEcoData.Layout;
                         ecodata.Layout.wNupLayout = b1;
                         ecodata.Layout.wNupBorder = b2;
                     }
                     if (IsFeatureAvailable(CapabilityType.ftColorMode))
-                        ecodata.wColorMode = getAdminFordEcoData.wColorMode;
+                        ecodata.wColorMode = adminEcoData.wColorMode;
                     if (IsFeatureAvailable(CapabilityType.ftQuality))
-                        ecodata.wQuality = getAdminFordEcoData.wQuality;
+                        ecodata.wQuality = adminEcoData.wQuality;
                     if (IsFeatureAvailable(CapabilityType.ftSkipBlankPages))
-                        ecodata.bSkipBlankPages = getAdminFordEcoData.bSkipBlankPages;
+                        ecodata.bSkipBlankPages = adminEcoData.bSkipBlankPages;
                     if (IsFeatureAvailable(CapabilityType.ftTonerSave))
-                        ecodata.wTonerSave = getAdminFordEcoData.wTonerSave;
+                        ecodata.wTonerSave = adminEcoData.wTonerSave;
                     break;
             }
         }
@@ -1089,13 +1074,13 @@ namespace TouchBasedUI.Common
         /// </summary>
         private Dictionary<FeatureOptionType, bool> GetEcoItemsInEco()
         {
-            if (CashedEcoItms == null)
+            if (cachedEcoItems == null)
             {
                 CapabilityType type = CapabilityType.ctEcoOptions;
                 string ident = "ID";
                 string attrToCompare = "VALUE";
                 string toCompare = "TRUE";
-                CashedEcoItms =
+                cachedEcoItems =
                     new Dictionary<FeatureOptionType, bool>
                     {
                 {FeatureOptionType.EcoPrintingData_Layout_wNupCount,                IsItemAttrValueEqualsTo(type, ident, "Nup", attrToCompare, toCompare)},
@@ -1107,7 +1092,7 @@ namespace TouchBasedUI.Common
                 {FeatureOptionType.EcoPrintingData_Layout_wNupBorder,               IsItemAttrValueEqualsTo(type, ident, "Booklet", attrToCompare, toCompare)}
                     };
             }
-            return CashedEcoItms;
+            return cachedEcoItems;
         }
         private bool IsItemAttrValueEqualsTo(CapabilityType type, string identName, string identValue, string attrName, string toCompare)
         {
@@ -1173,11 +1158,11 @@ namespace TouchBasedUI.Common
         /// DevMode. Later options for the same capability then add to the earlier edits and do not
         /// overwrite them.
         /// </summary>
-        static T GetFromDevModeIfNotExistInDic<T>(Func<T> foo, Dictionary<CapabilityType, object> dic, CapabilityType type)
+        static T GetFromDevModeIfNotExistInDic<T>(Func<T> readFromDevMode, Dictionary<CapabilityType, object> dic, CapabilityType type)
         {
             if (dic.ContainsKey(type))
                 return (T)dic[type];
-            return foo();
+            return readFromDevMode();
         }
         /// <summary>
         /// Builds one feature map from the changed options, writes it into devMode, then runs
@@ -1188,7 +1173,7 @@ namespace TouchBasedUI.Common
         /// </summary>
         static List<CapabilityType> UpdateDevmodeStatic(IEnumerable<FeatureOptionInfo> options, FeatureHandlerService.DevMode devMode, FeatureHandlerService.DevMode prevDevMode, FeatureHandlerService.DevMode DefaultDevMode, Services.FeatureConstraints constraintService, List<PaperSizeData> AllPapers, List<PaperSizeData> PaperSizes, ref string toolTip)
         {
-            var toTestOnAdmin = new Dictionary<CapabilityType, object>();
+            var featureMap = new Dictionary<CapabilityType, object>();
             #region Build feature map for validation
             foreach (FeatureOptionInfo option in options)
             {
@@ -1196,41 +1181,41 @@ namespace TouchBasedUI.Common
                 {
                     case (FeatureOptionType.OrientationData_wOrientation):
                         {
-                            OrientationData o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<OrientationData>(CapabilityType.ftOrientation), toTestOnAdmin, CapabilityType.ftOrientation);
+                            OrientationData o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<OrientationData>(CapabilityType.ftOrientation), featureMap, CapabilityType.ftOrientation);
                             o1.wOrientation = Convert.ToUInt16(option.Value);
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftOrientation);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftOrientation);
                         }
                         break;
                     case (FeatureOptionType.OrientationData_wRotate):
                         {
-                            OrientationData o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<OrientationData>(CapabilityType.ftOrientation), toTestOnAdmin, CapabilityType.ftOrientation);
+                            OrientationData o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<OrientationData>(CapabilityType.ftOrientation), featureMap, CapabilityType.ftOrientation);
                             o1.wRotate = Convert.ToUInt16(option.Value);
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftOrientation);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftOrientation);
                         }
                         break;
                     case (FeatureOptionType.Copies):
                         {
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, (ushort)option.Value, CapabilityType.ftCopies);
+                            Helpers.AddToDicIfNotExist(featureMap, (ushort)option.Value, CapabilityType.ftCopies);
                             break;
                         }
                     case (FeatureOptionType.QualityData_wQuality):
                         {
-                            QualityData o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<QualityData>(CapabilityType.ftQuality), toTestOnAdmin, CapabilityType.ftQuality);
+                            QualityData o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<QualityData>(CapabilityType.ftQuality), featureMap, CapabilityType.ftQuality);
                             o1.wQuality = (ushort)option.Value;
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftQuality);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftQuality);
                             break;
                         }
                     case (FeatureOptionType.QualityData_bGlossy):
                         {
-                            QualityData o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<QualityData>(CapabilityType.ftQuality), toTestOnAdmin, CapabilityType.ftQuality);
+                            QualityData o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<QualityData>(CapabilityType.ftQuality), featureMap, CapabilityType.ftQuality);
                             o1.bGlossy = (ushort)option.Value;
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftQuality);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftQuality);
                             break;
                         }
 
                     case (FeatureOptionType.PaperSizeData_wPaperSize):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<PaperSizeData>(CapabilityType.ftPaperSize), toTestOnAdmin, CapabilityType.ftPaperSize);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<PaperSizeData>(CapabilityType.ftPaperSize), featureMap, CapabilityType.ftPaperSize);
 
                             o1.wPaperSize = (ushort)option.Value;
 
@@ -1254,7 +1239,7 @@ namespace TouchBasedUI.Common
                                     o1.szFormName = tmp.szFormName;
                                 }
                             }
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftPaperSize);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftPaperSize);
 
                         }
                         break;
@@ -1262,12 +1247,12 @@ namespace TouchBasedUI.Common
                         {
                             var o1 =
                                 GetFromDevModeIfNotExistInDic(
-                                    () => devMode.GetFeatureData<PaperSizeData>(CapabilityType.ftPaperSize), toTestOnAdmin,
+                                    () => devMode.GetFeatureData<PaperSizeData>(CapabilityType.ftPaperSize), featureMap,
                                     CapabilityType.ftPaperSize);
 
                             o1.wPaperWidth = (ushort)option.Value;
 
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftPaperSize);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftPaperSize);
 
                         }
                         break;
@@ -1275,19 +1260,19 @@ namespace TouchBasedUI.Common
                         {
                             var o1 =
                                 GetFromDevModeIfNotExistInDic(
-                                    () => devMode.GetFeatureData<PaperSizeData>(CapabilityType.ftPaperSize), toTestOnAdmin,
+                                    () => devMode.GetFeatureData<PaperSizeData>(CapabilityType.ftPaperSize), featureMap,
                                     CapabilityType.ftPaperSize);
 
                             o1.wPaperLength = (ushort)option.Value;
 
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftPaperSize);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftPaperSize);
 
                         }
                         break;
                     case (FeatureOptionType.ScalingData_FitPage_wPaperSize):
                         {
                             var o = GetFromDevModeIfNotExistInDic(
-                                () => devMode.GetFeatureData<ScalingData>(CapabilityType.ftScaling), toTestOnAdmin,
+                                () => devMode.GetFeatureData<ScalingData>(CapabilityType.ftScaling), featureMap,
                                 CapabilityType.ftScaling);
 
                             o.FitPage.wPaperSize = (ushort)option.Value;
@@ -1303,91 +1288,91 @@ namespace TouchBasedUI.Common
                                 o.FitPage.szFormName = tmp.szFormName;
                             }
 
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o, CapabilityType.ftScaling);
+                            Helpers.AddToDicIfNotExist(featureMap, o, CapabilityType.ftScaling);
                         }
                         break;
                     case (FeatureOptionType.ScalingData_wScalingMode):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<ScalingData>(CapabilityType.ftScaling), toTestOnAdmin, CapabilityType.ftScaling);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<ScalingData>(CapabilityType.ftScaling), featureMap, CapabilityType.ftScaling);
                             o1.wScalingMode = Convert.ToUInt16(option.Value);
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftScaling);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftScaling);
                         }
                         break;
                     case (FeatureOptionType.ScalingData_wERRatio):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<ScalingData>(CapabilityType.ftScaling), toTestOnAdmin, CapabilityType.ftScaling);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<ScalingData>(CapabilityType.ftScaling), featureMap, CapabilityType.ftScaling);
                             o1.wERRatio = Convert.ToUInt16(option.Value);
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftScaling);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftScaling);
                         }
                         break;
                     case (FeatureOptionType.LayoutData_wNupCount):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<LayoutData>(CapabilityType.ftLayout), toTestOnAdmin, CapabilityType.ftLayout);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<LayoutData>(CapabilityType.ftLayout), featureMap, CapabilityType.ftLayout);
                             o1.wNupCount = Convert.ToUInt16(option.Value);
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftLayout);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftLayout);
                         }
 
                         break;
                     case (FeatureOptionType.ColorModeData_wColorMode):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<ColorModeData>(CapabilityType.ftColorMode), toTestOnAdmin, CapabilityType.ftColorMode);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<ColorModeData>(CapabilityType.ftColorMode), featureMap, CapabilityType.ftColorMode);
                             o1.wColorMode = Convert.ToUInt16(option.Value);
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftColorMode);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftColorMode);
                         }
                         break;
                     case (FeatureOptionType.ColorModeData_bBlackOptimization):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<ColorModeData>(CapabilityType.ftColorMode), toTestOnAdmin, CapabilityType.ftColorMode);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<ColorModeData>(CapabilityType.ftColorMode), featureMap, CapabilityType.ftColorMode);
                             o1.bBlackOptimization = Convert.ToUInt16(option.Value);
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftColorMode);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftColorMode);
                         }
                         break;
                     case (FeatureOptionType.DuplexData_wDuplex):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<DuplexData>(CapabilityType.ftDuplex), toTestOnAdmin, CapabilityType.ftDuplex);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<DuplexData>(CapabilityType.ftDuplex), featureMap, CapabilityType.ftDuplex);
                             o1.wDuplex = Convert.ToUInt16(option.Value);
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftDuplex);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftDuplex);
                         }
                         break;
                     case (FeatureOptionType.DuplexManualData_wDuplex):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<DuplexData>(CapabilityType.ftDuplexManual), toTestOnAdmin, CapabilityType.ftDuplexManual);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<DuplexData>(CapabilityType.ftDuplexManual), featureMap, CapabilityType.ftDuplexManual);
                             o1.wDuplex = Convert.ToUInt16(option.Value);
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftDuplexManual);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftDuplexManual);
                         }
                         break;
                     case (FeatureOptionType.Collate):
                         {
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, (ushort)option.Value, CapabilityType.ftCollate);
+                            Helpers.AddToDicIfNotExist(featureMap, (ushort)option.Value, CapabilityType.ftCollate);
                             break;
                         }
                     case (FeatureOptionType.PaperType):
                         {
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, (ushort)option.Value, CapabilityType.ftPaperType);
+                            Helpers.AddToDicIfNotExist(featureMap, (ushort)option.Value, CapabilityType.ftPaperType);
                             break;
                         }
                     case (FeatureOptionType.PaperSource):
                         {
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, (ushort)option.Value, CapabilityType.ftPaperSource);
+                            Helpers.AddToDicIfNotExist(featureMap, (ushort)option.Value, CapabilityType.ftPaperSource);
                             break;
                         }
                     case (FeatureOptionType.PrintOrder):
                         {
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, (ushort)option.Value, CapabilityType.ftPrintOrder);
+                            Helpers.AddToDicIfNotExist(featureMap, (ushort)option.Value, CapabilityType.ftPrintOrder);
                             break;
                         }
                     case (FeatureOptionType.StaplerData_wStapler):
                         {
                             var o1 = GetFromDevModeIfNotExistInDic(() =>
-                                devMode.GetFeatureData<StaplerData>(CapabilityType.ftStapler), toTestOnAdmin, CapabilityType.ftStapler
+                                devMode.GetFeatureData<StaplerData>(CapabilityType.ftStapler), featureMap, CapabilityType.ftStapler
                                 );
                             o1.wStapler = (ushort)option.Value;
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftStapler);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftStapler);
                             break;
                         }
                     case (FeatureOptionType.LayoutData_wLayoutMode):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<LayoutData>(CapabilityType.ftLayout), toTestOnAdmin, CapabilityType.ftLayout);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<LayoutData>(CapabilityType.ftLayout), featureMap, CapabilityType.ftLayout);
                             // The border value follows the layout being left: booklet keeps its
                             // border in wBookletNupBorder, the other layouts in wNupBorder. Both
                             // fields get it, so switching layouts does not lose the border.
@@ -1395,268 +1380,268 @@ namespace TouchBasedUI.Common
                             o1.wLayoutMode = Convert.ToUInt16(option.Value);
                             o1.wNupBorder = bordersetting;
                             o1.wBookletNupBorder = bordersetting;
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftLayout);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftLayout);
                         }
                         break;
                     case (FeatureOptionType.LayoutData_wNupLayout):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<LayoutData>(CapabilityType.ftLayout), toTestOnAdmin, CapabilityType.ftLayout);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<LayoutData>(CapabilityType.ftLayout), featureMap, CapabilityType.ftLayout);
                             o1.wNupLayout = Convert.ToUInt16(option.Value);
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftLayout);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftLayout);
                         }
                         break;
                     case (FeatureOptionType.LayoutData_wPosterCount):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<LayoutData>(CapabilityType.ftLayout), toTestOnAdmin, CapabilityType.ftLayout);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<LayoutData>(CapabilityType.ftLayout), featureMap, CapabilityType.ftLayout);
                             o1.wPosterCount = Convert.ToUInt16(option.Value);
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftLayout);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftLayout);
                         }
                         break;
                     case (FeatureOptionType.LayoutData_wNupBorder):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<LayoutData>(CapabilityType.ftLayout), toTestOnAdmin, CapabilityType.ftLayout);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<LayoutData>(CapabilityType.ftLayout), featureMap, CapabilityType.ftLayout);
                             o1.wNupBorder = Convert.ToUInt16(option.Value);
                             // Both border fields are kept equal so the choice survives a later
                             // switch to or from booklet.
                             o1.wBookletNupBorder = o1.wNupBorder;
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftLayout);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftLayout);
                         }
                         break;
                     case (FeatureOptionType.LayoutData_wFoldMethod):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<LayoutData>(CapabilityType.ftLayout), toTestOnAdmin, CapabilityType.ftLayout);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<LayoutData>(CapabilityType.ftLayout), featureMap, CapabilityType.ftLayout);
                             o1.wFoldMethod = Convert.ToUInt16(option.Value);
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftLayout);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftLayout);
                         }
                         break;
                     case (FeatureOptionType.LayoutData_wPosterOverlap):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<LayoutData>(CapabilityType.ftLayout), toTestOnAdmin, CapabilityType.ftLayout);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<LayoutData>(CapabilityType.ftLayout), featureMap, CapabilityType.ftLayout);
                             o1.wPosterOverlap = Convert.ToUInt16(option.Value);
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftLayout);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftLayout);
                         }
                         break;
                     case (FeatureOptionType.LayoutData_wSheetsPerSet):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<LayoutData>(CapabilityType.ftLayout), toTestOnAdmin, CapabilityType.ftLayout);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<LayoutData>(CapabilityType.ftLayout), featureMap, CapabilityType.ftLayout);
                             o1.wSheetsPerSet = Convert.ToUInt16(option.Value);
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftLayout);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftLayout);
                         }
                         break;
                     case (FeatureOptionType.OutputBin):
                         {
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, (ushort)option.Value, CapabilityType.ftOutputBin);
+                            Helpers.AddToDicIfNotExist(featureMap, (ushort)option.Value, CapabilityType.ftOutputBin);
                         }
                         break;
                     case (FeatureOptionType.PrintModeData_szUserId):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<PrintModeData>(CapabilityType.ftPrintMode), toTestOnAdmin, CapabilityType.ftPrintMode);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<PrintModeData>(CapabilityType.ftPrintMode), featureMap, CapabilityType.ftPrintMode);
                             o1.szUserId = (string)option.Value;
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftPrintMode);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftPrintMode);
                         }
                         break;
                     case (FeatureOptionType.PrintModeData_szJobName):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<PrintModeData>(CapabilityType.ftPrintMode), toTestOnAdmin, CapabilityType.ftPrintMode);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<PrintModeData>(CapabilityType.ftPrintMode), featureMap, CapabilityType.ftPrintMode);
                             o1.szJobName = (string)option.Value;
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftPrintMode);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftPrintMode);
                         }
                         break;
                     case (FeatureOptionType.PrintModeData_szPassword):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<PrintModeData>(CapabilityType.ftPrintMode), toTestOnAdmin, CapabilityType.ftPrintMode);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<PrintModeData>(CapabilityType.ftPrintMode), featureMap, CapabilityType.ftPrintMode);
                             o1.szPassword = (string)option.Value;
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftPrintMode);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftPrintMode);
                         }
                         break;
                     case (FeatureOptionType.PrintModeData_wHoldMode):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<PrintModeData>(CapabilityType.ftPrintMode), toTestOnAdmin, CapabilityType.ftPrintMode);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<PrintModeData>(CapabilityType.ftPrintMode), featureMap, CapabilityType.ftPrintMode);
                             // The option value must already be a boxed HoldMode or a matching
                             // type. A plain ushort of a different boxed type would fail the unbox
                             // cast.
                             o1.wHoldMode = (DevModeDef.HoldMode)option.Value;
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftPrintMode);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftPrintMode);
                         }
                         break;
                     case (FeatureOptionType.PrintModeData_wUserBoxIndex):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<PrintModeData>(CapabilityType.ftPrintMode), toTestOnAdmin, CapabilityType.ftPrintMode);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<PrintModeData>(CapabilityType.ftPrintMode), featureMap, CapabilityType.ftPrintMode);
                             o1.wUserBoxIndex = (ushort)option.Value;
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftPrintMode);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftPrintMode);
                         }
                         break;
                     case (FeatureOptionType.PrintModeData_bStore):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<PrintModeData>(CapabilityType.ftPrintMode), toTestOnAdmin, CapabilityType.ftPrintMode);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<PrintModeData>(CapabilityType.ftPrintMode), featureMap, CapabilityType.ftPrintMode);
                             o1.bStore = (ushort)option.Value;
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftPrintMode);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftPrintMode);
                         }
                         break;
                     case (FeatureOptionType.PrintModeData_wConfirm):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<PrintModeData>(CapabilityType.ftPrintMode), toTestOnAdmin, CapabilityType.ftPrintMode);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<PrintModeData>(CapabilityType.ftPrintMode), featureMap, CapabilityType.ftPrintMode);
                             o1.wConfirm = (ushort)option.Value;
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftPrintMode);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftPrintMode);
                         }
                         break;
                     case (FeatureOptionType.PrintModeData_stDateTime):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<PrintModeData>(CapabilityType.ftPrintMode), toTestOnAdmin, CapabilityType.ftPrintMode);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<PrintModeData>(CapabilityType.ftPrintMode), featureMap, CapabilityType.ftPrintMode);
                             o1.stDateTime = (SystemTime)option.Value;
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftPrintMode);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftPrintMode);
                         }
                         break;
                     case FeatureOptionType.FirstLastPage_wPaperSource:
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<FirstLastPageData>(CapabilityType.ftFirstPage), toTestOnAdmin, CapabilityType.ftFirstPage);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<FirstLastPageData>(CapabilityType.ftFirstPage), featureMap, CapabilityType.ftFirstPage);
                             o1.wPaperSource = (ushort)option.Value;
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftFirstPage);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftFirstPage);
                         }
                         break;
                     case (FeatureOptionType.DocumentType):
                         {
                             ushort v = (ushort)option.Value;
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, v, CapabilityType.ftDocumentType);
+                            Helpers.AddToDicIfNotExist(featureMap, v, CapabilityType.ftDocumentType);
                         }
                         break;
                     case (FeatureOptionType.GrayscaleEnhancement):
                         {
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, (ushort)option.Value, CapabilityType.ftGrayscaleEnhancement);
+                            Helpers.AddToDicIfNotExist(featureMap, (ushort)option.Value, CapabilityType.ftGrayscaleEnhancement);
                         }
                         break;
                     case (FeatureOptionType.FineEdgeTrapping):
                         {
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, (ushort)option.Value, CapabilityType.ftFineEdgeTrapping);
+                            Helpers.AddToDicIfNotExist(featureMap, (ushort)option.Value, CapabilityType.ftFineEdgeTrapping);
                         }
                         break;
                     case (FeatureOptionType.PatternOptimizer):
                         {
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, (ushort)option.Value, CapabilityType.ftPatternOptimizer);
+                            Helpers.AddToDicIfNotExist(featureMap, (ushort)option.Value, CapabilityType.ftPatternOptimizer);
                         }
                         break;
                     case (FeatureOptionType.AllTextBlack):
                         {
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, (ushort)option.Value, CapabilityType.ftAllTextBlack);
+                            Helpers.AddToDicIfNotExist(featureMap, (ushort)option.Value, CapabilityType.ftAllTextBlack);
                         }
                         break;
                     case (FeatureOptionType.TonerSave):
                         {
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, Convert.ToUInt16(option.Value), CapabilityType.ftTonerSave);
+                            Helpers.AddToDicIfNotExist(featureMap, Convert.ToUInt16(option.Value), CapabilityType.ftTonerSave);
                             break;
                         }
                     case (FeatureOptionType.SkipBlankPages):
                         {
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, (ushort)option.Value, CapabilityType.ftSkipBlankPages);
+                            Helpers.AddToDicIfNotExist(featureMap, (ushort)option.Value, CapabilityType.ftSkipBlankPages);
                             break;
                         }
                     case (FeatureOptionType.EcoPrintingConfirm):
                         {
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, (ushort)option.Value, CapabilityType.ftEcoPrintingConfirm);
+                            Helpers.AddToDicIfNotExist(featureMap, (ushort)option.Value, CapabilityType.ftEcoPrintingConfirm);
                             break;
                         }
                     case (FeatureOptionType.FineEdge):
                         {
                             ushort v = (ushort)option.Value;
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, v, CapabilityType.ftFineEdge);
+                            Helpers.AddToDicIfNotExist(featureMap, v, CapabilityType.ftFineEdge);
                         }
                         break;
 
                     case (FeatureOptionType.FineTrapping):
                         {
                             ushort v = (ushort)option.Value;
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, v, CapabilityType.ftFineTrapping);
+                            Helpers.AddToDicIfNotExist(featureMap, v, CapabilityType.ftFineTrapping);
                         }
                         break;
                     case (FeatureOptionType.RasterCompression):
                         {
                             ushort v = (ushort)option.Value;
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, v, CapabilityType.ftRasterCompression);
+                            Helpers.AddToDicIfNotExist(featureMap, v, CapabilityType.ftRasterCompression);
                         }
                         break;
                     case (FeatureOptionType.DarkenText):
                         {
                             ushort v = (ushort)option.Value;
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, v, CapabilityType.ftDarkenText);
+                            Helpers.AddToDicIfNotExist(featureMap, v, CapabilityType.ftDarkenText);
                         }
                         break;
 
                     case (FeatureOptionType.EcoPrintingData_Layout_wLayoutMode):
                         #region EcoData
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<EcoPrintingData>(CapabilityType.ftEco), toTestOnAdmin, CapabilityType.ftEco);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<EcoPrintingData>(CapabilityType.ftEco), featureMap, CapabilityType.ftEco);
                             o1.Layout.wLayoutMode = Convert.ToUInt16(option.Value);
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftEco);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftEco);
                         }
                         break;
                     case (FeatureOptionType.EcoPrintingData_Layout_wNupCount):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<EcoPrintingData>(CapabilityType.ftEco), toTestOnAdmin, CapabilityType.ftEco);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<EcoPrintingData>(CapabilityType.ftEco), featureMap, CapabilityType.ftEco);
                             o1.Layout.wNupCount = Convert.ToUInt16(option.Value);
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftEco);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftEco);
                         }
                         break;
                     case (FeatureOptionType.EcoPrintingData_Layout_wNupBorder):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<EcoPrintingData>(CapabilityType.ftEco), toTestOnAdmin, CapabilityType.ftEco);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<EcoPrintingData>(CapabilityType.ftEco), featureMap, CapabilityType.ftEco);
                             o1.Layout.wNupBorder = Convert.ToUInt16(option.Value);
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftEco);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftEco);
                         }
                         break;
                     case (FeatureOptionType.EcoPrintingData_Layout_wNupLayout):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<EcoPrintingData>(CapabilityType.ftEco), toTestOnAdmin, CapabilityType.ftEco);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<EcoPrintingData>(CapabilityType.ftEco), featureMap, CapabilityType.ftEco);
                             o1.Layout.wNupLayout = Convert.ToUInt16(option.Value);
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftEco);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftEco);
                         }
                         break;
                     case (FeatureOptionType.EcoPrintingData_wType):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<EcoPrintingData>(CapabilityType.ftEco), toTestOnAdmin, CapabilityType.ftEco);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<EcoPrintingData>(CapabilityType.ftEco), featureMap, CapabilityType.ftEco);
                             o1.wType = Convert.ToUInt16(option.Value);
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftEco);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftEco);
                         }
                         break;
                     case (FeatureOptionType.EcoPrintingData_Duplex_wDuplex):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<EcoPrintingData>(CapabilityType.ftEco), toTestOnAdmin, CapabilityType.ftEco);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<EcoPrintingData>(CapabilityType.ftEco), featureMap, CapabilityType.ftEco);
                             o1.Duplex.wDuplex = Convert.ToUInt16(option.Value);
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftEco);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftEco);
                         }
                         break;
                     case (FeatureOptionType.EcoPrintingData_wColorMode):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<EcoPrintingData>(CapabilityType.ftEco), toTestOnAdmin, CapabilityType.ftEco);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<EcoPrintingData>(CapabilityType.ftEco), featureMap, CapabilityType.ftEco);
                             o1.wColorMode = Convert.ToUInt16(option.Value);
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftEco);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftEco);
                         }
                         break;
                     case (FeatureOptionType.EcoPrintingData_bSkipBlankPages):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<EcoPrintingData>(CapabilityType.ftEco), toTestOnAdmin, CapabilityType.ftEco);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<EcoPrintingData>(CapabilityType.ftEco), featureMap, CapabilityType.ftEco);
                             o1.bSkipBlankPages = (ushort)option.Value;
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftEco);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftEco);
                         }
                         break;
                     case (FeatureOptionType.EcoPrintingData_wTonerSave):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<EcoPrintingData>(CapabilityType.ftEco), toTestOnAdmin, CapabilityType.ftEco);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<EcoPrintingData>(CapabilityType.ftEco), featureMap, CapabilityType.ftEco);
                             o1.wTonerSave = Convert.ToUInt16(option.Value);
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftEco);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftEco);
                         }
                         break;
                     case (FeatureOptionType.EcoPrintingData_szPassword):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<EcoPrintingData>(CapabilityType.ftEco), toTestOnAdmin, CapabilityType.ftEco);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<EcoPrintingData>(CapabilityType.ftEco), featureMap, CapabilityType.ftEco);
                             o1.szPassword = (string)option.Value;
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftEco);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftEco);
                         }
                         break;
                     #endregion
 
                     case (FeatureOptionType.EcoPreview):
                         {
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, Convert.ToUInt16(option.Value), CapabilityType.ftEcoPreview);
+                            Helpers.AddToDicIfNotExist(featureMap, Convert.ToUInt16(option.Value), CapabilityType.ftEcoPreview);
                             break;
                         }
                     // Only a value of WatermarkData type is put into the map. Any other value,
@@ -1664,69 +1649,69 @@ namespace TouchBasedUI.Common
                     case (FeatureOptionType.WaterMark_szName):// only customs are enabling/disabling difference features, native WMs never do that
                         {
                             if (option.Value is WatermarkData)
-                                Helpers.AddToDicIfNotExist(toTestOnAdmin, option.Value, CapabilityType.ftWaterMark);
+                                Helpers.AddToDicIfNotExist(featureMap, option.Value, CapabilityType.ftWaterMark);
                         }
                         break;
 
                     case (FeatureOptionType.JobAccounting_szPassword):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<JobAccountingData>(CapabilityType.ftJobAccounting), toTestOnAdmin, CapabilityType.ftJobAccounting);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<JobAccountingData>(CapabilityType.ftJobAccounting), featureMap, CapabilityType.ftJobAccounting);
                             o1.szPassword = (string)option.Value;
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftJobAccounting);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftJobAccounting);
                         }
                         break;
                     case (FeatureOptionType.JobAccounting_szPinCode):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<JobAccountingData>(CapabilityType.ftJobAccounting), toTestOnAdmin, CapabilityType.ftJobAccounting);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<JobAccountingData>(CapabilityType.ftJobAccounting), featureMap, CapabilityType.ftJobAccounting);
                             o1.szPinCode = (string)option.Value;
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftJobAccounting);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftJobAccounting);
                         }
                         break;
                     case (FeatureOptionType.JobAccounting_szUserId):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<JobAccountingData>(CapabilityType.ftJobAccounting), toTestOnAdmin, CapabilityType.ftJobAccounting);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<JobAccountingData>(CapabilityType.ftJobAccounting), featureMap, CapabilityType.ftJobAccounting);
                             o1.szUserId = (string)option.Value;
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftJobAccounting);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftJobAccounting);
                         }
                         break;
                     case (FeatureOptionType.JobAccounting_wAdmin):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<JobAccountingData>(CapabilityType.ftJobAccounting), toTestOnAdmin, CapabilityType.ftJobAccounting);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<JobAccountingData>(CapabilityType.ftJobAccounting), featureMap, CapabilityType.ftJobAccounting);
                             o1.wAdmin = Convert.ToUInt16(option.Value);
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftJobAccounting);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftJobAccounting);
                         }
                         break;
                     case (FeatureOptionType.JobAccounting_wConfirm):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<JobAccountingData>(CapabilityType.ftJobAccounting), toTestOnAdmin, CapabilityType.ftJobAccounting);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<JobAccountingData>(CapabilityType.ftJobAccounting), featureMap, CapabilityType.ftJobAccounting);
                             o1.wConfirm = Convert.ToUInt16(option.Value);
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftJobAccounting);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftJobAccounting);
                         }
                         break;
                     case (FeatureOptionType.JobAccounting_wEncryption):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<JobAccountingData>(CapabilityType.ftJobAccounting), toTestOnAdmin, CapabilityType.ftJobAccounting);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<JobAccountingData>(CapabilityType.ftJobAccounting), featureMap, CapabilityType.ftJobAccounting);
                             o1.wEncryption = (ushort)option.Value;
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftJobAccounting);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftJobAccounting);
                         }
                         break;
                     case (FeatureOptionType.JobAccounting_wPermission):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<JobAccountingData>(CapabilityType.ftJobAccounting), toTestOnAdmin, CapabilityType.ftJobAccounting);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<JobAccountingData>(CapabilityType.ftJobAccounting), featureMap, CapabilityType.ftJobAccounting);
                             o1.wPermission = (ushort)option.Value;
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftJobAccounting);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftJobAccounting);
                         }
                         break;
                     case (FeatureOptionType.JobAccounting_wType):
                         {
-                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<JobAccountingData>(CapabilityType.ftJobAccounting), toTestOnAdmin, CapabilityType.ftJobAccounting);
+                            var o1 = GetFromDevModeIfNotExistInDic(() => devMode.GetFeatureData<JobAccountingData>(CapabilityType.ftJobAccounting), featureMap, CapabilityType.ftJobAccounting);
                             o1.wType = Convert.ToUInt16(option.Value);
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, o1, CapabilityType.ftJobAccounting);
+                            Helpers.AddToDicIfNotExist(featureMap, o1, CapabilityType.ftJobAccounting);
                         }
                         break;
                     case (FeatureOptionType.PreviewLayout):
                         {
-                            Helpers.AddToDicIfNotExist(toTestOnAdmin, (ushort)option.Value, CapabilityType.ftPreviewLayout);
+                            Helpers.AddToDicIfNotExist(featureMap, (ushort)option.Value, CapabilityType.ftPreviewLayout);
                         }
                         break;
                     // Options without their own case go through the generic binding table. The
@@ -1738,13 +1723,13 @@ namespace TouchBasedUI.Common
                             var ctype = DataToOptionMapping.GetCapabilityType(option.Type);
                             if (bind != null && ctype != CapabilityType.ftUnknown)
                             {
-                                object o1 = Helpers.FindObject(toTestOnAdmin, ctype);
+                                object o1 = Helpers.FindObject(featureMap, ctype);
                                 if (o1 == null)
                                 {
                                     o1 = devMode.GetFeatureData<object>(ctype);
                                 }
                                 o1 = bind.SetValue(o1, option.Value);
-                                toTestOnAdmin[ctype] = o1;
+                                featureMap[ctype] = o1;
                             }
                         }
                         break;
@@ -1753,14 +1738,14 @@ namespace TouchBasedUI.Common
             #endregion
             // The whole map is written before validation, so ValidateUI sees the new DevMode next
             // to the untouched previous one.
-            devMode.SetFeatures(toTestOnAdmin);
+            devMode.SetFeatures(featureMap);
             List<CapabilityType> resReasons = null;
             CapabilityType curFeature = CapabilityType.ftUnknown;
             // A single-capability change is reported as the current feature. With two or more
             // capabilities, or none, ftUnknown is passed.
-            if (toTestOnAdmin.Count == 1)
+            if (featureMap.Count == 1)
             {
-                curFeature = toTestOnAdmin.First().Key;
+                curFeature = featureMap.First().Key;
             }
             constraintService.ValidateUI(curFeature, prevDevMode, devMode, DefaultDevMode, ref toolTip, true, out resReasons, String.Empty);
             return null;
@@ -2502,9 +2487,7 @@ namespace TouchBasedUI.Common
                     return UIItemState.None;
                 }
                 CapabilityType ct = DataToOptionMapping.GetCapabilityType(type);
-                List<FeatureReason> UReasons;
-                FeatureState state = devMode.GetCapabilityState(ct, (ushort)value, out UReasons);
-                reasons = UReasons;
+                FeatureState state = devMode.GetCapabilityState(ct, (ushort)value, out reasons);
                 UIItemState res = UIItemState.None;
                 if (state == FeatureState.fsOptional)
                 {

@@ -43,12 +43,12 @@ namespace TouchBasedUI.Common
         /// <summary>
         /// The items and, depth first, all their descendants.
         /// </summary>
-        public static IEnumerable<T> SelectHeirarchically<T>(this IEnumerable<T> source, Func<T, IEnumerable<T>> children)
+        public static IEnumerable<T> SelectHierarchically<T>(this IEnumerable<T> source, Func<T, IEnumerable<T>> children)
         {
             foreach (T item in source.OrEmpty())
             {
                 yield return item;
-                foreach (T child in children(item).SelectHeirarchically(children))
+                foreach (T child in children(item).SelectHierarchically(children))
                     yield return child;
             }
         }

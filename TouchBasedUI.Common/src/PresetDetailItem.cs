@@ -73,15 +73,15 @@ namespace TouchBasedUI.Common
                     // from the constructor; the parameterless constructor leaves them zero.
                     case FeatureOptionType.LayoutData_wNupLayout:
                         {
-                            var o = new OrderHelper();
-                            var k = o.GetPageOrderStrings(orientValue, nupCountValue);
+                            var orderHelper = new OrderHelper();
+                            var orders = orderHelper.GetPageOrderStrings(orientValue, nupCountValue);
                             var c = DataToOptionMapping.GetCapabilityType(FeatureOptionType.LayoutData_wNupLayout);
                             // Each page-order string is replaced by its localized text, keeping
                             // the same keys; without a language service the strings stay as they are.
-                            k = k.ToDictionary(t => t.Key, dude => _langService == null ? dude.Value : _langService.GetItemLocalizedString(c,"PageOrderCombo", dude.Value));
+                            orders = orders.ToDictionary(pair => pair.Key, pair => _langService == null ? pair.Value : _langService.GetItemLocalizedString(c,"PageOrderCombo", pair.Value));
                             // Value is matched with object Equals, so it must be the same boxed
                             // type as the dictionary keys; First throws when no key matches.
-                            return k.Where(i=> Equals(i.Key,Value)).Select(i => i.Value).First();
+                            return orders.Where(i=> Equals(i.Key,Value)).Select(i => i.Value).First();
                         }
                 }
                 // This fallback comes after the switch, so the two special cases above run even

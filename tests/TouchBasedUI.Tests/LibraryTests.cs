@@ -138,7 +138,7 @@ namespace TouchBasedUI.Tests
             Service.SaveWatermarks(new[] { new WatermarkData { wCharset = 2 } });
             Service.LoadWatermarks();
             Assert.Equal((ushort)2, Service.GetWatermarks().Single().wCharset);
-            Assert.True(WatermarkData.WithourCharsetComparer.Equals(new WatermarkData { wCharset = 1 }, new WatermarkData { wCharset = 2 }));
+            Assert.True(WatermarkData.WithoutCharsetComparer.Equals(new WatermarkData { wCharset = 1 }, new WatermarkData { wCharset = 2 }));
         }
 
         [Fact]
@@ -185,7 +185,7 @@ namespace TouchBasedUI.Tests
             Assert.Equal(new[] { "QuickPrint", "Paper", "Layout" }, copy.Items.Select(p => p.Id));
             // The original keeps its features.
             Assert.Equal(PageItemType.Group, tree.Items[3].Items[0].Type);
-            Assert.Contains(tree.Items.SelectHeirarchically(i => i.Items), i => i.Type == PageItemType.Feature && i.Id == "Stapler");
+            Assert.Contains(tree.Items.SelectHierarchically(i => i.Items), i => i.Type == PageItemType.Feature && i.Id == "Stapler");
 
             copy = new FeatureTree(tree);
             copy.RemoveFeature("Stapler");
