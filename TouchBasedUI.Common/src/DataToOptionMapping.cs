@@ -18,7 +18,7 @@ namespace TouchBasedUI.Common
         /// An option should appear under only one capability; GetCapabilityType returns the first
         /// group that lists it.
         /// </summary>
-        static readonly Dictionary<CapabilityType, List<FeatureOptionType>> DataToOptionMap = new Dictionary<CapabilityType, System.Collections.Generic.List<TouchBasedUI.Common.FeatureOptionType>>()
+        static readonly Dictionary<CapabilityType, List<FeatureOptionType>> DataToOptionMap = new Dictionary<CapabilityType, List<FeatureOptionType>>()
         {
             {CapabilityType.ftOrientation, new List<FeatureOptionType>(){FeatureOptionType.OrientationData_wOrientation, FeatureOptionType.OrientationData_wRotate, FeatureOptionType.OrientationData_bMirror}},
             {CapabilityType.ftQuality, new List<FeatureOptionType>(){FeatureOptionType.QualityData_wQuality, FeatureOptionType.QualityData_bGlossy}},

@@ -277,10 +277,10 @@ namespace TouchBasedUI.Common
                 1,
                 2
             };
-            FeatureOptionSetInfo ortInfo = new FeatureOptionSetInfo(
+            FeatureOptionSetInfo orientationInfo = new FeatureOptionSetInfo(
                 FeatureOptionType.OrientationData_wOrientation, enValues);
-            ortInfo.SetValue(data.wOrientation);
-            lst.Add(ortInfo);
+            orientationInfo.SetValue(data.wOrientation);
+            lst.Add(orientationInfo);
 
             //// rotation
             var optRotation = this.service
@@ -335,7 +335,7 @@ namespace TouchBasedUI.Common
             //// find duplex unit state
             var hwType = devMode.GetFeatureData<ushort>(CapabilityType.ftDuplexUnit);
             //// true if device is not installed
-            bool isUnitNone = hwType == 0;
+            bool isUnitNone = hwType == (ushort)DevModeDef.DuplexUnit.Manual;
 
             var lst = new List<FeatureOptionInfo>(2);
 
@@ -1087,7 +1087,7 @@ namespace TouchBasedUI.Common
             lst.Add(ecoDuplexInfo);
 
             //// N Page
-            IEnumerable<object> enValuesnUp = new List<UInt16>()
+            IEnumerable<object> enValuesNup = new List<UInt16>()
             {
                 0,
                 1,
@@ -1096,7 +1096,7 @@ namespace TouchBasedUI.Common
                 4,
                 5
             }.Select(el => (object)el);
-            FeatureOptionSetInfo ecoNupCountInfo = new FeatureOptionSetInfo(FeatureOptionType.EcoPrintingData_Layout_wNupCount, enValuesnUp);
+            FeatureOptionSetInfo ecoNupCountInfo = new FeatureOptionSetInfo(FeatureOptionType.EcoPrintingData_Layout_wNupCount, enValuesNup);
             ecoNupCountInfo.SetValue(data.Layout.wNupCount);
             lst.Add(ecoNupCountInfo);
 
@@ -1273,7 +1273,7 @@ namespace TouchBasedUI.Common
             lst.Add(modeInfo);
 
             //// nup count
-            IEnumerable<object> enValuesnUp = new List<UInt16>()
+            IEnumerable<object> enValuesNup = new List<UInt16>()
             {
                 0,
                 1,
@@ -1283,12 +1283,12 @@ namespace TouchBasedUI.Common
                 5
             }.Select(el => (object)el);
 
-            FeatureOptionSetInfo nupCountInfo = new FeatureOptionSetInfo(FeatureOptionType.LayoutData_wNupCount, enValuesnUp);
+            FeatureOptionSetInfo nupCountInfo = new FeatureOptionSetInfo(FeatureOptionType.LayoutData_wNupCount, enValuesNup);
             nupCountInfo.SetValue(data.wNupCount);
             lst.Add(nupCountInfo);
 
             ////same position for booklet nupcount 
-            FeatureOptionSetInfo bookLetNupCountInfo = new FeatureOptionSetInfo(FeatureOptionType.LayoutData_wBookletNupCount, enValuesnUp);
+            FeatureOptionSetInfo bookLetNupCountInfo = new FeatureOptionSetInfo(FeatureOptionType.LayoutData_wBookletNupCount, enValuesNup);
             bookLetNupCountInfo.SetValue(data.wBookletNupCount);
             lst.Add(bookLetNupCountInfo);
 
@@ -1320,13 +1320,13 @@ namespace TouchBasedUI.Common
             lst.Add(nupBorderInfo);
 
             // poster count
-            IEnumerable<object> enValuesPostCount = new List<UInt16>()
+            IEnumerable<object> enValuesPosterCount = new List<UInt16>()
             {
                 1,
                 2,
                 3
             }.Select(el => (object)el);
-            FeatureOptionSetInfo posterCountInfo = new FeatureOptionSetInfo(FeatureOptionType.LayoutData_wPosterCount, enValuesPostCount);
+            FeatureOptionSetInfo posterCountInfo = new FeatureOptionSetInfo(FeatureOptionType.LayoutData_wPosterCount, enValuesPosterCount);
             posterCountInfo.SetValue(data.wPosterCount);
             lst.Add(posterCountInfo);
 

@@ -1501,8 +1501,7 @@ namespace TouchBasedUI.Common
                         break;
                     case (FeatureOptionType.DocumentType):
                         {
-                            ushort v = (ushort)option.Value;
-                            Helpers.AddToDicIfNotExist(featureMap, v, CapabilityType.ftDocumentType);
+                            Helpers.AddToDicIfNotExist(featureMap, (ushort)option.Value, CapabilityType.ftDocumentType);
                         }
                         break;
                     case (FeatureOptionType.GrayscaleEnhancement):
@@ -1542,27 +1541,23 @@ namespace TouchBasedUI.Common
                         }
                     case (FeatureOptionType.FineEdge):
                         {
-                            ushort v = (ushort)option.Value;
-                            Helpers.AddToDicIfNotExist(featureMap, v, CapabilityType.ftFineEdge);
+                            Helpers.AddToDicIfNotExist(featureMap, (ushort)option.Value, CapabilityType.ftFineEdge);
                         }
                         break;
 
                     case (FeatureOptionType.FineTrapping):
                         {
-                            ushort v = (ushort)option.Value;
-                            Helpers.AddToDicIfNotExist(featureMap, v, CapabilityType.ftFineTrapping);
+                            Helpers.AddToDicIfNotExist(featureMap, (ushort)option.Value, CapabilityType.ftFineTrapping);
                         }
                         break;
                     case (FeatureOptionType.RasterCompression):
                         {
-                            ushort v = (ushort)option.Value;
-                            Helpers.AddToDicIfNotExist(featureMap, v, CapabilityType.ftRasterCompression);
+                            Helpers.AddToDicIfNotExist(featureMap, (ushort)option.Value, CapabilityType.ftRasterCompression);
                         }
                         break;
                     case (FeatureOptionType.DarkenText):
                         {
-                            ushort v = (ushort)option.Value;
-                            Helpers.AddToDicIfNotExist(featureMap, v, CapabilityType.ftDarkenText);
+                            Helpers.AddToDicIfNotExist(featureMap, (ushort)option.Value, CapabilityType.ftDarkenText);
                         }
                         break;
 
@@ -2097,8 +2092,7 @@ namespace TouchBasedUI.Common
 
         PresetItem IPresetSelector.GetPreset(string name)
         {
-            var data = Presets.First((t) => t.Name == name);
-            return data;
+            return Presets.First((t) => t.Name == name);
         }
 
         string IPresetSelector.GetPresetDescription(string name)

@@ -71,13 +71,13 @@ namespace TouchBasedUI.Common
     
         /// <summary>
         /// Turns a C format text into a String.Format one: each cFormat placeholder, in order,
-        /// becomes {0}, {1}, ... with x as the item's format where it is not empty.
+        /// becomes {0}, {1}, ... with itemFormat as the item's format where it is not empty.
         /// </summary>
-        public static string ToCSharpFormat(this string text, string cFormat, string x)
+        public static string ToCSharpFormat(this string text, string cFormat, string itemFormat)
         {
             int index = 0;
             string escaped = text.Replace("{", "{{").Replace("}", "}}");
-            return Regex.Replace(escaped, Regex.Escape(cFormat), m => "{" + index++ + (string.IsNullOrEmpty(x) ? string.Empty : ":" + x) + "}");
+            return Regex.Replace(escaped, Regex.Escape(cFormat), m => "{" + index++ + (string.IsNullOrEmpty(itemFormat) ? string.Empty : ":" + itemFormat) + "}");
         }
 
         public static void AddRange<TKey, TValue>(this IDictionary<TKey, TValue> dic, IEnumerable<KeyValuePair<TKey, TValue>> pairs)
