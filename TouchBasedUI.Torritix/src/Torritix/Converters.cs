@@ -34,49 +34,48 @@ namespace TouchBasedUI.Torritix
                 return new BitmapImage(new Uri(strContent, UriKind.Absolute));
             }
 
-            ushort num = (ushort)values[0];
-            object obj2 = values[1];
-            ushort num2 = num;
-            // Counts 4 and 5 have their own sets of four orders. An order they do not list keeps
+            ushort nupCount = (ushort)values[0];
+            object order = values[1];
+            // 9 and 16 pages have their own sets of four orders. An order they do not list keeps
             // arrow_01, unlike the default branch below, which falls back to arrow_03.
-            switch (num2)
+            switch (nupCount)
             {
-                case 4:
+                case (ushort)DevModeDef.NupCount.Pages9:
                     // Orders are matched as exact, case-sensitive strings. The file numbers do not
                     // follow the order of the checks: RightThenDown uses 09 and LeftThenDown uses
                     // 10 here.
-                    if (object.Equals("RightThenDown", obj2))
+                    if (object.Equals("RightThenDown", order))
                     {
                         strContent = " pack://application:,,,/Res/pd_laout_page_arrow_09.png";
                     }
-                    else if (object.Equals("DownThenRight", obj2))
+                    else if (object.Equals("DownThenRight", order))
                     {
                         strContent = " pack://application:,,,/Res/pd_laout_page_arrow_11.png";
                     }
-                    else if (object.Equals("LeftThenDown", obj2))
+                    else if (object.Equals("LeftThenDown", order))
                     {
                         strContent = " pack://application:,,,/Res/pd_laout_page_arrow_10.png";
                     }
-                    else if (object.Equals("DownThenLeft", obj2))
+                    else if (object.Equals("DownThenLeft", order))
                     {
                         strContent = " pack://application:,,,/Res/pd_laout_page_arrow_12.png";
                     }
                     break;
 
-                case 5:
-                    if (object.Equals("RightThenDown", obj2))
+                case (ushort)DevModeDef.NupCount.Pages16:
+                    if (object.Equals("RightThenDown", order))
                     {
                         strContent = " pack://application:,,,/Res/pd_laout_page_arrow_13.png";
                     }
-                    else if (object.Equals("DownThenRight", obj2))
+                    else if (object.Equals("DownThenRight", order))
                     {
                         strContent = " pack://application:,,,/Res/pd_laout_page_arrow_15.png";
                     }
-                    else if (object.Equals("LeftThenDown", obj2))
+                    else if (object.Equals("LeftThenDown", order))
                     {
                         strContent = " pack://application:,,,/Res/pd_laout_page_arrow_14.png";
                     }
-                    else if (object.Equals("DownThenLeft", obj2))
+                    else if (object.Equals("DownThenLeft", order))
                     {
                         strContent = " pack://application:,,,/Res/pd_laout_page_arrow_16.png";
                     }
@@ -86,31 +85,31 @@ namespace TouchBasedUI.Torritix
                 // LeftThenRight and RightThenLeft, and any unmatched order, even null, gets
                 // arrow_03.
                 default:
-                    if (object.Equals("RightThenDown", obj2))
+                    if (object.Equals("RightThenDown", order))
                     {
                         strContent = " pack://application:,,,/Res/pd_laout_page_arrow_05.png";
                     }
-                    else if (object.Equals("DownThenRight", obj2))
+                    else if (object.Equals("DownThenRight", order))
                     {
                         strContent = " pack://application:,,,/Res/pd_laout_page_arrow_07.png";
                     }
-                    else if (object.Equals("LeftThenDown", obj2))
+                    else if (object.Equals("LeftThenDown", order))
                     {
                         strContent = " pack://application:,,,/Res/pd_laout_page_arrow_06.png";
                     }
-                    else if (object.Equals("DownThenLeft", obj2))
+                    else if (object.Equals("DownThenLeft", order))
                     {
                         strContent = " pack://application:,,,/Res/pd_laout_page_arrow_08.png";
                     }
-                    else if (object.Equals("Up", obj2))
+                    else if (object.Equals("Up", order))
                     {
                         strContent = " pack://application:,,,/Res/pd_laout_page_arrow_04.png";
                     }
-                    else if (object.Equals("LeftThenRight", obj2))
+                    else if (object.Equals("LeftThenRight", order))
                     {
                         strContent = " pack://application:,,,/Res/pd_laout_page_arrow_01.png";
                     }
-                    else if (object.Equals("RightThenLeft", obj2))
+                    else if (object.Equals("RightThenLeft", order))
                     {
                         strContent = " pack://application:,,,/Res/pd_laout_page_arrow_02.png";
                     }
@@ -206,11 +205,11 @@ namespace TouchBasedUI.Torritix
                 strContent = " pack://application:,,,/Res/pd_common_colormode_gray.png";
             }
 
-            FrameworkElementFactory myComboboxFactory = new FrameworkElementFactory(typeof(Image));
-            myComboboxFactory.Name = "myComboFactory";
-            myComboboxFactory.SetValue(Image.SourceProperty, new BitmapImage(new Uri(strContent, UriKind.Absolute)));
+            FrameworkElementFactory imageFactory = new FrameworkElementFactory(typeof(Image));
+            imageFactory.Name = "myComboFactory";
+            imageFactory.SetValue(Image.SourceProperty, new BitmapImage(new Uri(strContent, UriKind.Absolute)));
 
-            retTemplate.VisualTree = myComboboxFactory;
+            retTemplate.VisualTree = imageFactory;
 
             return retTemplate;
         }

@@ -16,7 +16,7 @@ namespace TouchBasedUI.Torritix
         private ServiceAggregator aggregator;
         private FeatureOptionSetInfo featureInfo;
         private FeatureOptionSetInfo fitMode;
-        private FeatureOptionSetInfo paperSourceData;
+        private FeatureOptionSetInfo paperSizeData;
 
         /// <summary>
         /// Builds the fit-to-page picker. The aggregator is checked before SetContent because
@@ -24,7 +24,7 @@ namespace TouchBasedUI.Torritix
         /// </summary>
         public FitToPage(
                 FeatureOptionInfo cnt,
-                FeatureOptionInfo paperSourceData,
+                FeatureOptionInfo paperSizeData,
                 FeatureOptionInfo fitMode,
                 ServiceAggregator aggregator)
         {
@@ -37,13 +37,13 @@ namespace TouchBasedUI.Torritix
 
             this.aggregator = aggregator;
 
-            this.SetContent(cnt as FeatureOptionSetInfo, paperSourceData as FeatureOptionSetInfo, fitMode as FeatureOptionSetInfo);
+            this.SetContent(cnt as FeatureOptionSetInfo, paperSizeData as FeatureOptionSetInfo, fitMode as FeatureOptionSetInfo);
 
             // Subscribed after SetContent so the first fill is not answered by a batch refresh.
             this.aggregator.BatchUpdate.ValuesUpdated += new EventHandler<ServiceUpdatedEventArgs>(BatchUpdate_ValuesUpdated);
         }
 
-        public void SetContent(FeatureOptionSetInfo cnt, FeatureOptionSetInfo paperSourceData, FeatureOptionSetInfo fitMode)
+        public void SetContent(FeatureOptionSetInfo cnt, FeatureOptionSetInfo paperSizeData, FeatureOptionSetInfo fitMode)
         {
             if (cnt == null)
             {
@@ -55,13 +55,13 @@ namespace TouchBasedUI.Torritix
                 throw new ArgumentNullException("fitMode");
             }
 
-            if (paperSourceData == null)
+            if (paperSizeData == null)
             {
-                throw new ArgumentNullException("paperSourceData");
+                throw new ArgumentNullException("paperSizeData");
             }
 
             this.featureInfo = cnt;
-            this.paperSourceData = paperSourceData;
+            this.paperSizeData = paperSizeData;
             this.fitMode = fitMode;
 
             var dic = new Dictionary<object, string>();
@@ -70,7 +70,7 @@ namespace TouchBasedUI.Torritix
             // not a ushort.
             dic[-1] = this.aggregator.LangService.GetItemLocalizedString(CapabilityType.ftScaling, "FitToPageCombo", "None");
 
-            dic.AddRange(this.aggregator.LangService.GetStringsForSet(this.paperSourceData.Type, this.featureInfo.Set));
+            dic.AddRange(this.aggregator.LangService.GetStringsForSet(this.paperSizeData.Type, this.featureInfo.Set));
 
             // SelectedValue is matched against each item's Key with Equals, so featureInfo.Value
             // must have the same runtime type as the keys to find its entry.
@@ -81,7 +81,7 @@ namespace TouchBasedUI.Torritix
             this.cbContent.DropDownOpened += new EventHandler(cbContent_DropDownOpened);
             // The first selection is made while SelectionChanged is still detached, so loading the
             // control does not write settings back.
-            if (object.Equals(this.fitMode.Value, (ushort)0)) // 0 = TURN_ON_FITTOPAGE
+            if (object.Equals(this.fitMode.Value, (ushort)DevModeDef.ScalingMode.ScalingFitToPage))
             {
                 this.cbContent.SelectedValue = this.featureInfo.Value;
             }
@@ -106,7 +106,7 @@ namespace TouchBasedUI.Torritix
                 || e.Initiators.Contains(this.fitMode)
                 || e.Initiators.Contains(this.featureInfo))
             {
-                if (object.Equals(this.fitMode.Value, (ushort)0)) // 0 = TURN_ON_FITTOPAGE
+                if (object.Equals(this.fitMode.Value, (ushort)DevModeDef.ScalingMode.ScalingFitToPage))
                 {
                     this.cbContent.SelectedValue = this.featureInfo.Value;
                 }
@@ -154,14 +154,14 @@ namespace TouchBasedUI.Torritix
             // size later turns fitting back on with that size.
             if (object.Equals(this.cbContent.SelectedValue, -1))
             {
-                this.fitMode.SetValue((ushort)1); // 1 = TURN_OFF_FITTOPAGE
+                this.fitMode.SetValue((ushort)DevModeDef.ScalingMode.ScalingEnlargeReduce);
             }
             else
             {
                 // fitMode is written only when it changes, so an unchanged value is not set again.
-                if (!object.Equals(this.fitMode.Value, (ushort)0)) // 0 = TURN_ON_FITTOPAGE
+                if (!object.Equals(this.fitMode.Value, (ushort)DevModeDef.ScalingMode.ScalingFitToPage))
                 {
-                    this.fitMode.SetValue((ushort)0); // 0 = TURN_ON_FITTOPAGE
+                    this.fitMode.SetValue((ushort)DevModeDef.ScalingMode.ScalingFitToPage);
                 }
 
                 this.featureInfo.SetValue(this.cbContent.SelectedValue);
@@ -173,7 +173,7 @@ namespace TouchBasedUI.Torritix
 
         private void featureInfo_ValueChanged(object sender, OptionChangeEventArgs e)
         {
-            if (object.Equals(this.fitMode.Value, (ushort)0)) // 0 = TURN_ON_FITTOPAGE
+            if (object.Equals(this.fitMode.Value, (ushort)DevModeDef.ScalingMode.ScalingFitToPage))
             {
                 this.cbContent.SelectedValue = this.featureInfo.Value;
             }

@@ -333,7 +333,7 @@ namespace TouchBasedUI.Torritix
             }
 
             // The border toggle is on for any nonzero border value.
-            this.cbBorder.SetChecked(!object.Equals(this.nupBorder.Value, (ushort)0));
+            this.cbBorder.SetChecked(!object.Equals(this.nupBorder.Value, (ushort)DevModeDef.NupBorder.BorderNone));
             // UpdateStates reads cbPoster.IsChecked, so it must run after the toggles above are
             // set.
             this.UpdateStates();
@@ -389,7 +389,7 @@ namespace TouchBasedUI.Torritix
             {
                 // The first nonzero option in the set becomes the border value, so the order of
                 // the set decides which border is used.
-                object selVal = this.nupBorder.Set.FirstOrDefault(el => !object.Equals((ushort)0, el));
+                object selVal = this.nupBorder.Set.FirstOrDefault(el => !object.Equals((ushort)DevModeDef.NupBorder.BorderNone, el));
                 if (selVal != null)
                 {
                     this.nupBorder.SetValue(selVal);
@@ -403,7 +403,7 @@ namespace TouchBasedUI.Torritix
             }
             else
             {
-                this.nupBorder.SetValue((ushort)0);
+                this.nupBorder.SetValue((ushort)DevModeDef.NupBorder.BorderNone);
             }
 
             this.aggregator.BatchUpdate.Update(sender as FrameworkElement, this.nupBorder);
@@ -474,7 +474,7 @@ namespace TouchBasedUI.Torritix
                 // which disables the border toggle while poster is checked.
                 this.layoutMode.SetValue((ushort)DevModeDef.LayoutMode.LayoutPoster);
                 this.nupPosterCount.SetValue(this.cbPosterCount.SelectedValue);
-                this.nupBorder.SetValue((ushort)0);
+                this.nupBorder.SetValue((ushort)DevModeDef.NupBorder.BorderNone);
             }
             else
             {
@@ -559,7 +559,7 @@ namespace TouchBasedUI.Torritix
             this.nupCount.SetValue(this.cbNupCount.SelectedValue);
 
             // SelectedValue must be a boxed ushort here. Unboxing null or another type throws.
-            if ((ushort)this.cbNupCount.SelectedValue == 0)
+            if ((ushort)this.cbNupCount.SelectedValue == (ushort)DevModeDef.NupCount.Page1)
             {
                 this.layoutMode.SetValue((ushort)DevModeDef.LayoutMode.LayoutSingle);
 

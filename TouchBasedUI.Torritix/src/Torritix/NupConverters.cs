@@ -30,26 +30,25 @@ namespace TouchBasedUI.Torritix
 
             // object.Equals compares against a boxed ushort, so a value boxed as int or as the
             // enum itself never matches and falls through to the one-page picture.
-            object valnup = value;
-            if (object.Equals((ushort)DevModeDef.NupCount.Pages2, valnup))
+            if (object.Equals((ushort)DevModeDef.NupCount.Pages2, value))
             {
                 strImage = " pack://application:,,,/Res/pd_laout_page_ic_2.png";
             }
-            else if (object.Equals((ushort)DevModeDef.NupCount.Pages4, valnup))
+            else if (object.Equals((ushort)DevModeDef.NupCount.Pages4, value))
             {
                 strImage = " pack://application:,,,/Res/pd_laout_page_ic_4.png";
             }
-            else if (object.Equals((ushort)DevModeDef.NupCount.Pages6, valnup))
+            else if (object.Equals((ushort)DevModeDef.NupCount.Pages6, value))
             {
                 strImage = " pack://application:,,,/Res/pd_laout_page_ic_6.png";
 
             }
-            else if (object.Equals((ushort)DevModeDef.NupCount.Pages9, valnup))
+            else if (object.Equals((ushort)DevModeDef.NupCount.Pages9, value))
             {
                 strImage = " pack://application:,,,/Res/pd_laout_page_ic_9.png";
 
             }
-            else if (object.Equals((ushort)DevModeDef.NupCount.Pages16, valnup))
+            else if (object.Equals((ushort)DevModeDef.NupCount.Pages16, value))
             {
                 strImage = " pack://application:,,,/Res/pd_laout_page_ic_16.png";
 

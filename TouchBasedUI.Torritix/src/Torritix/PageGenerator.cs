@@ -72,7 +72,7 @@ namespace TouchBasedUI.Torritix
         /// shared flag decides whether the page's tab is kept. The name label is localized against
         /// the page's Id, not the group's.
         /// </summary>
-        private UIElement CreateGroup(FeatureTree page, FeatureTree grp, List<FeatureOptionInfo> opts, ServiceAggregator aggregator, AggregatorBuilder builder, ref bool featuresCount)
+        private UIElement CreateGroup(FeatureTree page, FeatureTree grp, List<FeatureOptionInfo> opts, ServiceAggregator aggregator, AggregatorBuilder builder, ref bool hasFeatures)
         {
             StackPanel panel = new StackPanel();
             // A fixed height of 26 with horizontal layout keeps a group on one row. Nested groups
@@ -88,7 +88,7 @@ namespace TouchBasedUI.Torritix
             {
                 if (item.Type == PageItemType.Group)
                 {
-                    UIElement group = CreateGroup(page, item, opts, aggregator, builder, ref featuresCount);
+                    UIElement group = CreateGroup(page, item, opts, aggregator, builder, ref hasFeatures);
                     if (group != null)
                     {
                         panel.Children.Add(group);
@@ -96,7 +96,7 @@ namespace TouchBasedUI.Torritix
                 }
                 else if (item.Type == PageItemType.Feature)
                 {
-                    UIElement feature = CreateFeature(item, opts, aggregator, builder, ref featuresCount);
+                    UIElement feature = CreateFeature(item, opts, aggregator, builder, ref hasFeatures);
                     if (feature != null)
                     {
                         panel.Children.Add(feature);
@@ -107,30 +107,30 @@ namespace TouchBasedUI.Torritix
             return panel;
         }
 
-        private UIElement CreateFeature(FeatureTree frp, List<FeatureOptionInfo> opts, ServiceAggregator aggregator, AggregatorBuilder builder, ref bool hasFeatures)
+        private UIElement CreateFeature(FeatureTree feature, List<FeatureOptionInfo> opts, ServiceAggregator aggregator, AggregatorBuilder builder, ref bool hasFeatures)
         {
             UIElement ret = null;
             // A disabled capability returns null and leaves the flag unchanged, so the printer's
             // support decides visibility.
-            if (aggregator.Service.IsCapabilityEnabled(frp.Id))
+            if (aggregator.Service.IsCapabilityEnabled(feature.Id))
             {
                 // Copies is matched by the name the service reports. Every other feature is
                 // matched by a literal Id.
-                if (frp.Id == aggregator.Service.GetFeatureName(CapabilityType.ftCopies))
+                if (feature.Id == aggregator.Service.GetFeatureName(CapabilityType.ftCopies))
                 {
                     // First throws when the option is missing, and the cast throws when the option
                     // has another subtype, so each matched Id needs its option present in opts.
                     ret = new UShortRange((FeatureOptionIntRangeInfo)opts.First(ee => ee.Type == FeatureOptionType.Copies), aggregator);
                 }
-                else if (frp.Id == "Orientation")
+                else if (feature.Id == "Orientation")
                 {
                     ret = new ComboBox((FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.OrientationData_wOrientation), aggregator, false);
                 }
-                else if (frp.Id == "Quality")
+                else if (feature.Id == "Quality")
                 {
                     ret = new ComboBox((FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.QualityData_wQuality), aggregator, true);
                 }
-                else if (frp.Id == "PaperSize")
+                else if (feature.Id == "PaperSize")
                 {
                     ret = new PaperSizeControl((FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.PaperSizeData_wPaperSize),
                                                 opts.First(ee => ee.Type == FeatureOptionType.PaperSizeData_wPaperLength),
@@ -149,44 +149,44 @@ namespace TouchBasedUI.Torritix
                         }
                     };
                 }
-                else if (frp.Id == "Collate")
+                else if (feature.Id == "Collate")
                 {
                     // Collate also takes the Orientation option, so that option must exist
                     // whenever Collate is enabled.
                     ret = new CheckBoxImaged(opts.First(ee => ee.Type == FeatureOptionType.Collate), (FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.OrientationData_wOrientation), aggregator);
                 }
-                else if (frp.Id == "Duplex")
+                else if (feature.Id == "Duplex")
                 {
                     ret = new Duplex((FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.DuplexData_wDuplex), aggregator);
                 }
-                else if (frp.Id == "PrintOrder")
+                else if (feature.Id == "PrintOrder")
                 {
                     ret = new PrintOrder(opts.First(ee => ee.Type == FeatureOptionType.PrintOrder), aggregator, DevModeDef.PrintOrder.OrderRevAll, DevModeDef.PrintOrder.OrderNormal, true);
                 }
-                else if (frp.Id == "ColorMode")
+                else if (feature.Id == "ColorMode")
                 {
                     ret = new ImagedListBox(opts.First(ee => ee.Type == FeatureOptionType.ColorModeData_wColorMode), new ColorModeImageSelector(), aggregator);
                 }
-                else if (frp.Id == "PaperType")
+                else if (feature.Id == "PaperType")
                 {
                     ret = new ComboBox((FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.PaperType), aggregator, true);
                 }
-                else if (frp.Id == "PaperSource")
+                else if (feature.Id == "PaperSource")
                 {
                     ret = new ComboBox((FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.PaperSource), aggregator, true);
                 }
-                else if (frp.Id == "Stapler")
+                else if (feature.Id == "Stapler")
                 {
                     ret = new SwitchBox(opts.First(ee => ee.Type == FeatureOptionType.StaplerData_wStapler), aggregator, true);
                 }
-                else if (frp.Id == "Scaling")
+                else if (feature.Id == "Scaling")
                 {
                     ret = new FitToPage((FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.ScalingData_FitPage_wPaperSize),
                                         (FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.PaperSizeData_wPaperSize),
                                         (FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.ScalingData_wScalingMode),
                                         aggregator);
                 }
-                else if (frp.Id == "LayoutOptions")
+                else if (feature.Id == "LayoutOptions")
                 {
                     // Only Layout uses FirstOrDefault, so missing layout options reach the control
                     // as null instead of throwing.
@@ -201,11 +201,11 @@ namespace TouchBasedUI.Torritix
                                      opts.FirstOrDefault(ee => ee.Type == FeatureOptionType.OrientationData_wOrientation),
                                      aggregator);
                 }
-                else if (frp.Id == "OutputBin")
+                else if (feature.Id == "OutputBin")
                 {
                     ret = new ComboBox((FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.OutputBin), aggregator, false);
                 }
-                else if (frp.Id == "PrintMode")
+                else if (feature.Id == "PrintMode")
                 {
                     ret = new PrintMode((FeatureOptionSetInfo)opts.First(ee => ee.Type == FeatureOptionType.PrintModeData_wHoldMode),
                                         opts.First(ee => ee.Type == FeatureOptionType.PrintModeData_szUserId),
@@ -216,18 +216,18 @@ namespace TouchBasedUI.Torritix
                     // PrintMode.
                     OkPressedEvent += () =>
                     {
-                        PrintMode to = ret as PrintMode;
-                        if (to != null)
+                        PrintMode printMode = ret as PrintMode;
+                        if (printMode != null)
                         {
-                            to.OnClosing();
+                            printMode.OnClosing();
                         }
                     };
                 }
-                else if (frp.Id == "FirstPage")
+                else if (feature.Id == "FirstPage")
                 {
                     ret = new FirstPage(opts.First(ee => ee.Type == FeatureOptionType.FirstLastPage_wPaperSource), aggregator);
                 }
-                else if (frp.Id == "Presets")
+                else if (feature.Id == "Presets")
                 {
                     // Presets get this generator and the same four print-mode options that the
                     // PrintMode control edits.

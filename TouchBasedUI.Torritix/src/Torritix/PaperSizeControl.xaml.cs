@@ -260,12 +260,12 @@ namespace TouchBasedUI.Torritix
             tbHeight.LostFocus += tbHeight_LostFocus;
             tbName.Text = _aggregator.LangService.GetLabelText(featureInfo.Type);
 
-            var featureName1 = _aggregator.Service.GetFeatureName(CapabilityType.ftPaperSize);
+            var featureName = _aggregator.Service.GetFeatureName(CapabilityType.ftPaperSize);
             var unitlist = new Dictionary<string, Unit>
                 {
                     { "Millimeters", Unit.mm },
                     { "Inches", Unit.inch }
-                }.ToDictionary(item => _aggregator.LangService.GetLocalizedString(featureName1, item.Key), item => item.Value);
+                }.ToDictionary(item => _aggregator.LangService.GetLocalizedString(featureName, item.Key), item => item.Value);
 
             cbUnits.ItemsSource = unitlist;
             cbUnits.DisplayMemberPath = "Key";
@@ -403,12 +403,12 @@ namespace TouchBasedUI.Torritix
                 _bInchUnits = Equals(previewLayout.Value, (ushort)1);
                 cbUnits.SelectedValue = _bInchUnits?Unit.inch:Unit.mm;
 
-                var lContent = cbContent.SelectedItem as ComboBoxDataItem;
-                if (lContent != null)
+                var contentItem = cbContent.SelectedItem as ComboBoxDataItem;
+                if (contentItem != null)
                 {
-                    lContent.UpdateState(_aggregator.Service, featureInfo.Type);
-                    var isCustomCast = Equals(cbContent.SelectedValue, SpecialConstants.CustomPaperSize);
-                    if (isCustomCast)
+                    contentItem.UpdateState(_aggregator.Service, featureInfo.Type);
+                    var isCustom = Equals(cbContent.SelectedValue, SpecialConstants.CustomPaperSize);
+                    if (isCustom)
                     {
                         // This unboxing only succeeds when Value holds a boxed ushort, which is
                         // what the LostFocus handlers store. The custom paper keeps the new size.
@@ -417,7 +417,7 @@ namespace TouchBasedUI.Torritix
                         WidthValue = customPaperSize.wPaperWidth;
                         HeightValue = customPaperSize.wPaperLength;
                     }
-                    spSize.Visibility = isCustomCast ? Visibility.Visible : Visibility.Hidden;
+                    spSize.Visibility = isCustom ? Visibility.Visible : Visibility.Hidden;
 
                     var cbContentItem = cbContent.SelectedItem as ComboBoxDataItem;
                     if (cbContentItem != null)

@@ -15,7 +15,7 @@ namespace TouchBasedUI.Torritix
         private ServiceAggregator aggregator;
         private AggregatorBuilder builder;
 
-        private PageGenerator pg;
+        private PageGenerator generator;
 
         private FeatureOptionInfo holdMode;
         private FeatureOptionTextInfo userId;
@@ -68,7 +68,7 @@ namespace TouchBasedUI.Torritix
                     FeatureOptionType.OptionalTrayData_wOptTray
                 };
 
-        public PresetsFeature(PageGenerator pg, ServiceAggregator aggregator, AggregatorBuilder builder,
+        public PresetsFeature(PageGenerator generator, ServiceAggregator aggregator, AggregatorBuilder builder,
                 FeatureOptionInfo holdMode, FeatureOptionInfo userId, FeatureOptionInfo jobName, FeatureOptionInfo password)
         {
             this.InitializeComponent();
@@ -78,7 +78,7 @@ namespace TouchBasedUI.Torritix
                 throw new ArgumentNullException("selector");
             }
 
-            this.pg = pg;
+            this.generator = generator;
             this.builder = builder;
             this.aggregator = aggregator;
             this.holdMode = holdMode;
@@ -145,19 +145,19 @@ namespace TouchBasedUI.Torritix
 
             string imageName = null;
 
-            if (id == 2136) // Quick Thumb image for 2up default quick preset
+            if (id == ImagePresetIds.IDI_PRESET_ECO) // Quick Thumb image for 2up default quick preset
             {
                 imageName = "pd_common_quickthumb_2in1_l.png";
             }
-            else if (id == 2140) // Quick Thumb image for 1up 1sided saddlestitch quick preset
+            else if (id == ImagePresetIds.IDI_SECURE) // Quick Thumb image for 1up 1sided saddlestitch quick preset
             {
                 imageName = colorSupported ? "Preview/pd_p_c_1up_1side_sec.png" : "Preview/pd_p_g_1up_1side_sec.png";
             }
-            else if (id == 2038) // Quick Thumb image for 1up 2sided longedge quick preset
+            else if (id == ImagePresetIds.IDI_ICON_DUP_PORT_LONG) // Quick Thumb image for 1up 2sided longedge quick preset
             {
                 imageName = colorSupported ? "Preview/pd_p_c_1up_2sidelong.png" : "Preview/pd_p_g_1up_2sidelong.png";
             }
-            else if (id == 2003) // Quick Thumb image for 1up 1sided quick preset
+            else if (id == ImagePresetIds.ORIENTATION_PORTRAIT) // Quick Thumb image for 1up 1sided quick preset
             {
                 imageName = colorSupported ? "Preview/pd_p_c_1up_1side.png" : "Preview/pd_p_g_1up_1side.png";
             }
@@ -214,7 +214,7 @@ namespace TouchBasedUI.Torritix
                     this.GetDetailedDescription(preset),
                     this.SelectImage(this.aggregator.PresetSelector.GetPresetimageId(preset)),
                     pm.GetSettings().GetImage(),
-                    this.pg,
+                    this.generator,
                     this.builder);
             // Every handler added here must be removed before the item leaves the list, so a
             // removed item no longer calls into this control.
@@ -293,7 +293,7 @@ namespace TouchBasedUI.Torritix
                             this.aggregator.LangService.GetLocalizedString(string.Empty, "Set a custom Quick Print preset"),
                             this.SelectImage(SpecialConstants.MinusOne),
                             pm.GetSettings().GetImage(),
-                            this.pg,
+                            this.generator,
                             this.builder)
                     { IsEmpty = true };
                     p.Edit += new Action(this.btnEdit_Click);
@@ -332,7 +332,7 @@ namespace TouchBasedUI.Torritix
 
             PresetManager manager = svc.PresetManager;
 
-            var dlg = new QuickPresetEdit(svc, this.pg.GenerateTabsForQuickPrint(svc, this.builder),
+            var dlg = new QuickPresetEdit(svc, this.generator.GenerateTabsForQuickPrint(svc, this.builder),
                     this.aggregator.PresetSelector.GetPresetNames(), manager.GetSettings(), !preset.IsEmpty);
 
             // The cast throws if the window is not a TouchWindow. It gives null when the control
@@ -353,7 +353,7 @@ namespace TouchBasedUI.Torritix
             }
 
             // null means cancel, true means save and false means delete.
-            var dlgre = dlg.Result;
+            var dialogResult = dlg.Result;
 
             // List changes are deferred until the current event handling ends, since Edit can run
             // inside SelectionChanged. The handler is detached so Remove, Insert and the selection
@@ -363,7 +363,7 @@ namespace TouchBasedUI.Torritix
                 {
                     this.ListBox.SelectionChanged -= new SelectionChangedEventHandler(this.ListBox_SelectionChanged);
 
-                    if (dlgre == null)
+                    if (dialogResult == null)
                     {
                         manager.Cancel();
 
@@ -375,7 +375,7 @@ namespace TouchBasedUI.Torritix
                             this.aggregator.PresetSelector.UnSetSelectedPreset();
                         }
                     }
-                    else if (dlgre.Value)
+                    else if (dialogResult.Value)
                     {
                         manager.Save();
                         // The saved name may differ from the old one, so the list entry is rebuilt
@@ -422,27 +422,27 @@ namespace TouchBasedUI.Torritix
                 this.aggregator.PresetSelector.SetSelectedPreset(selectedPreset.Name);
 
                 // The passcode is asked for only when hold mode is 4 and no passcode is set yet.
-                if (object.Equals(this.holdMode.Value, (ushort)4)
+                if (object.Equals(this.holdMode.Value, (ushort)DevModeDef.HoldMode.ModeConf)
                         && string.IsNullOrWhiteSpace(this.password.Value.ToString()))
                 {
                     var dlg = new SecPassCodeDialog(this.aggregator, this.password, this.jobName, this.userId);
 
                     dlg.Owner = Application.Current.MainWindow;
-                    var dlgre = dlg.ShowDialog();
+                    var dialogResult = dlg.ShowDialog();
 
-                    if (dlgre != null && dlgre.Value)
+                    if (dialogResult != null && dialogResult.Value)
                     {
                         // The values are written to the preset's own context and saved, then
                         // applied to the main settings, so the preset keeps them.
-                        var sAggr = this.builder.GetForPreset(selectedPreset.Name);
+                        var presetAggregator = this.builder.GetForPreset(selectedPreset.Name);
 
-                        var pm = sAggr.PresetManager;
+                        var pm = presetAggregator.PresetManager;
 
-                        this.holdMode.SetValue((ushort)4);
+                        this.holdMode.SetValue((ushort)DevModeDef.HoldMode.ModeConf);
                         this.jobName.SetValue(dlg.JobName);
                         this.password.SetValue(dlg.PassCode);
 
-                        sAggr.BatchUpdate.Update(sender as FrameworkElement, this.holdMode, this.jobName, this.password);
+                        presetAggregator.BatchUpdate.Update(sender as FrameworkElement, this.holdMode, this.jobName, this.password);
 
                         pm.Save();
 

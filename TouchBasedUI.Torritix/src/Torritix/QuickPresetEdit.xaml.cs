@@ -155,7 +155,7 @@ namespace TouchBasedUI.Torritix
 
                 content.Content = e.ToolTip;
 
-                Popup pp = new Popup
+                Popup popup = new Popup
                 {
                     Child = content,
                     AllowsTransparency = true,
@@ -165,7 +165,7 @@ namespace TouchBasedUI.Torritix
                     PopupAnimation = PopupAnimation.Fade
                 };
 
-                pp.IsOpen = true;
+                popup.IsOpen = true;
 
                 // The popup closes on an outside click (StaysOpen is false) or after 5 seconds;
                 // the timer stops after its first tick, and the IsOpen check covers a popup that
@@ -177,9 +177,9 @@ namespace TouchBasedUI.Torritix
                 {
                     timer.Stop();
 
-                    if (pp.IsOpen)
+                    if (popup.IsOpen)
                     {
-                        pp.IsOpen = false;
+                        popup.IsOpen = false;
                     }
                 };
 
