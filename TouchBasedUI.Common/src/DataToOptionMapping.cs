@@ -161,7 +161,7 @@ namespace TouchBasedUI.Common
             {
                 return Getter != null
                     ? Getter((TData)data)
-                    : (object)null;
+                    : null;
             }
 
             /// <summary>
@@ -172,7 +172,7 @@ namespace TouchBasedUI.Common
             {
                 return Setter != null
                     ? Setter((TData)data, (TValue)value)
-                    : (object)null;
+                    : null;
             }
         }
     }

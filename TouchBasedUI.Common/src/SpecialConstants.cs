@@ -5,7 +5,7 @@ namespace TouchBasedUI.Common
         /// <summary>
         /// The paper size id of a custom paper.
         /// </summary>
-        public const ushort CustomPaperSize = (ushort)DevModeDef.DMPAPER_CUSTOM;
+        public const ushort CustomPaperSize = DevModeDef.DMPAPER_CUSTOM;
 
         /// <summary>
         /// The "-1" placeholder id, as a ushort.

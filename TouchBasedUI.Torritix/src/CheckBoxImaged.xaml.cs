@@ -159,8 +159,7 @@ namespace TouchBasedUI
                     img.Height = Orientation ? 28 : 31;
                 }
                 
-                BitmapImage bmp = new BitmapImage(new Uri(path, UriKind.Relative));
-                return bmp;
+                return new BitmapImage(new Uri(path, UriKind.Relative));
             }
         }
 

@@ -63,7 +63,7 @@ namespace TouchBasedUI.Torritix
             cbContent.ItemsSource = dicDuplex;
             // When the current value is neither Long nor Short, the combo still preselects Short,
             // so turning the switch on always has an edge choice to send.
-            cbContent.SelectedValue = (((ushort)featureInfo.Value == (ushort)DevModeDef.DuplexMode.DuplexLongEdge || (ushort)featureInfo.Value == (ushort)DevModeDef.DuplexMode.DuplexShortEdge) ? featureInfo.Value : (object)(ushort)DevModeDef.DuplexMode.DuplexShortEdge);
+            cbContent.SelectedValue = (((ushort)featureInfo.Value == (ushort)DevModeDef.DuplexMode.DuplexLongEdge || (ushort)featureInfo.Value == (ushort)DevModeDef.DuplexMode.DuplexShortEdge) ? featureInfo.Value : (ushort)DevModeDef.DuplexMode.DuplexShortEdge);
 
             // The switch is on exactly when the value is Long or Short. The handlers are detached
             // above and attached again only by Subscribe below, so these assignments are not

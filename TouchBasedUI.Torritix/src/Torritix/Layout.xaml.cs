@@ -235,15 +235,15 @@ namespace TouchBasedUI.Torritix
                 throw new ArgumentNullException("orientation");
             }
 
-            this.orientation = (FeatureOptionSetInfo)orientation;
-            this.layoutMode = (FeatureOptionSetInfo)layoutMode;
-            this.nupCount = (FeatureOptionSetInfo)nupCount;
-            this.nupOrder = (FeatureOptionSetInfo)nupOrder;
-            this.nupBorder = (FeatureOptionSetInfo)nupBorder;
-            this.nupBookletCount = (FeatureOptionSetInfo)nupBookletCount;
-            this.nupBookletOrder = (FeatureOptionSetInfo)nupBookletOrder;
-            this.nupPosterCount = (FeatureOptionSetInfo)nupPosterCount;
-            this.duplex = (FeatureOptionSetInfo)duplex;
+            this.orientation = orientation;
+            this.layoutMode = layoutMode;
+            this.nupCount = nupCount;
+            this.nupOrder = nupOrder;
+            this.nupBorder = nupBorder;
+            this.nupBookletCount = nupBookletCount;
+            this.nupBookletOrder = nupBookletOrder;
+            this.nupPosterCount = nupPosterCount;
+            this.duplex = duplex;
 
             /* Init localized strings */
             this.tbNupCount.Text = this.aggregator.LangService.GetLabelText(FeatureOptionType.LayoutData_wNupCount);

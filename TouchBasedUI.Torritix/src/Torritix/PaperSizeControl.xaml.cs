@@ -200,7 +200,7 @@ namespace TouchBasedUI.Torritix
             {
                 var names = _aggregator.Service.GetPaperSizes();
                 // First() throws when the service returns no paper size with the custom id.
-                customPaperSize = names.Where(itm => Equals(itm.wPaperSize, (ushort)SpecialConstants.CustomPaperSize))
+                customPaperSize = names.Where(itm => Equals(itm.wPaperSize, SpecialConstants.CustomPaperSize))
                                        .Select((val, key) => new { key, val })
                                        .First().val;
             }
@@ -210,7 +210,7 @@ namespace TouchBasedUI.Torritix
                     {
                         wPaperWidth = 2100,
                         wPaperLength = 2970,
-                        wPaperSize = (ushort)SpecialConstants.CustomPaperSize,
+                        wPaperSize = SpecialConstants.CustomPaperSize,
                         szFormName = _aggregator.LangService.GetItemLocalizedString(CapabilityType.ftPaperSize,
                                                                                     "PaperSizeCombo", "EditItem")
                     };

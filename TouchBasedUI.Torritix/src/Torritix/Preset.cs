@@ -26,7 +26,7 @@ namespace TouchBasedUI.Torritix
         public static readonly DependencyProperty DescriptionProperty = DependencyProperty.Register("Description", typeof(string), typeof(Preset), new PropertyMetadata(string.Empty));
         public static readonly DependencyProperty ImageProperty = DependencyProperty.Register("Image", typeof(BitmapImage), typeof(Preset), new PropertyMetadata(null));
 
-        private PageGenerator pg;
+        private PageGenerator generator;
         private AggregatorBuilder builder;
         
         /// <summary>
@@ -46,13 +46,13 @@ namespace TouchBasedUI.Torritix
         /// <param name="description">Preset description</param>
         /// <param name="imageName">The image file name</param>
         /// <param name="image">Bmp data stream</param>
-        /// <param name="pg">
+        /// <param name="generator">
         /// Callback to generate a page based on the type of included FeatureOptionSet content
         /// </param>
         /// <param name="builder">Aggregator builder to provide preset constraints' descriptions</param>
-        public Preset(string header, string description, string imageName, byte[] image, PageGenerator pg, AggregatorBuilder builder)
+        public Preset(string header, string description, string imageName, byte[] image, PageGenerator generator, AggregatorBuilder builder)
         {
-            this.pg = pg;
+            this.generator = generator;
             this.builder = builder;
 
             Name = header;

@@ -359,7 +359,7 @@ namespace TouchBasedUI.Torritix
             // inside SelectionChanged. The handler is detached so Remove, Insert and the selection
             // changes do not re-enter it.
             Dispatcher.BeginInvoke(
-                (Action)(() =>
+                () =>
                 {
                     this.ListBox.SelectionChanged -= new SelectionChangedEventHandler(this.ListBox_SelectionChanged);
 
@@ -392,7 +392,7 @@ namespace TouchBasedUI.Torritix
                     }
 
                     this.ListBox.SelectionChanged += new SelectionChangedEventHandler(this.ListBox_SelectionChanged);
-                }));
+                });
         }
 
         private void selector_PresetForcedUselectedEvent(object sender, EventArgs e)
@@ -452,7 +452,7 @@ namespace TouchBasedUI.Torritix
                     {
                         // A declined passcode clears the choice after this handler returns, with
                         // the handler detached so clearing does not recurse.
-                        this.Dispatcher.BeginInvoke((Action)(() =>
+                        this.Dispatcher.BeginInvoke(() =>
                             {
                                 this.ListBox.SelectionChanged -= new SelectionChangedEventHandler(this.ListBox_SelectionChanged);
                                 this.ListBox.SelectedItem = null;
@@ -460,7 +460,7 @@ namespace TouchBasedUI.Torritix
                                 this.aggregator.PresetSelector.UnSetSelectedPreset();
 
                                 this.ListBox.SelectionChanged += new SelectionChangedEventHandler(this.ListBox_SelectionChanged);
-                            }));
+                            });
                     }
                 }
             }

@@ -13,9 +13,7 @@ namespace TouchBasedUI.Torritix
             // derives from BaseApplication there.
             AppDomain.CurrentDomain.AssemblyResolve += CurrentDomain_AssemblyResolve;
 
-            int exitCode = RunApp();
-
-            return exitCode;
+            return RunApp();
         }
 
         /// <summary>
@@ -41,8 +39,7 @@ namespace TouchBasedUI.Torritix
                 curDir = curDir.Substring(0, curDir.Length - 6);
                 string fullDllPathName = curDir + "tc.dll";
 
-                Assembly asm = Assembly.LoadFile(fullDllPathName);
-                return asm;
+                return Assembly.LoadFile(fullDllPathName);
             }
             // Other names fall through to the normal load failure.
             return null;
